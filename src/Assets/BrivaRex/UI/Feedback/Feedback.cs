@@ -1,0 +1,51 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.UI;
+
+namespace BrivaRex.UI.Feedback
+{
+    public class Feedback : MonoBehaviour
+    {
+        [SerializeField] private InputField feedback;
+        [SerializeField] private Button send;
+
+        public void Send()
+        {
+            if (string.IsNullOrEmpty(feedback.text) || string.IsNullOrEmpty("http://feedback.example/unity/pp_feedback.php") ||
+                string.IsNullOrEmpty("support@mail.example"))
+            {
+                return;
+            }
+            send.enabled = false;
+
+            string message = feedback.text;
+            message +=
+                "\n\n\nApp Name - " + Application.productName +
+                "\nDevice Model - " + SystemInfo.deviceModel +
+                "\nDevice Type - " + SystemInfo.deviceType +
+                "\nOperating System - " + SystemInfo.operatingSystem +
+                "\nSystem Memory Size - " + SystemInfo.systemMemorySize + " MB" +
+                "\nProcessor Type - " + SystemInfo.processorType +
+                "\nGraphics Device Name - " + SystemInfo.graphicsDeviceName +
+                "\nGraphics Memory Size - " + SystemInfo.graphicsMemorySize + " MB";
+
+            WWWForm form = new WWWForm();
+            form.AddField("message", message);
+            form.AddField("mail", "support@mail.example");
+            WWW www = new WWW("http://feedback.example/unity/pp_feedback.php", form);
+            StartCoroutine(Request(www));
+        }
+
+        IEnumerator Request(WWW www)
+        {
+            yield return www;
+            Destroy(gameObject);
+        }
+
+        public void Close()
+        {
+            Destroy(gameObject);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace BrivaRex.UI.Parentalgate
+{
+    public class QuestionText : MonoBehaviour {
+        void Start () {
+        GetComponentInParent<ParentalGate> ().SetQuestionText (GetComponent<Text>());
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class BackgroundSound_ : MonoBehaviour
+{
+
+    [SerializeField]
+    [Range(0, 1)]
+    private float volume = 1;
+    [SerializeField]
+    private AudioClip backgroundSoundClip;
+
+    public void Awake()
+    {
+        BackGroundSoundPlayer.Instance.setClip(backgroundSoundClip, volume);
+    }
+}
