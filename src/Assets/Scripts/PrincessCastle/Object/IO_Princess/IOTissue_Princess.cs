@@ -6,7 +6,7 @@ namespace PrincessCastle.Object
     using Core.SO;
     using UnityEngine;
 
-    public class IOTissue_Princess : IOSObject_Princess
+    public class IOTissue_Princess : IOSObject_Princess, IOTissue
     {
         Vector3 changePosition1 = new Vector3(0, 100, 0);
         public override void Init()

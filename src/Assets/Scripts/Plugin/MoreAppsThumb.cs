@@ -1,0 +1,10 @@
+namespace BrivaRex.MoreApps
+{
+    /// <summary>
+    /// The more-apps thumb; moreAppsClose is raised when the more-apps view closes.
+    /// </summary>
+    public class MoreAppsThumb
+    {
+        public bool moreAppsClose;
+    }
+}

@@ -1,0 +1,7 @@
+namespace PrincessCastle
+{
+    /// A tissue: what a toilet flushes away.
+    public interface IOTissue
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace Core.Enitites {
+  public class IOChair : IOSimple {
+  }
+}

@@ -1,0 +1,164 @@
+// Stand-in for Unity's Animator: a plain state player over a RuntimeAnimatorController that the host fills
+// (states with a clip length, the state that follows the clip, and the StateMachineBehaviours on the state).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AnimationClip : Object
+    {
+        public float length { get; internal set; }
+    }
+
+    public class StateMachineBehaviour : Object // a ScriptableObject in Unity
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        readonly string stateName;
+        internal AnimatorStateInfo(string name, float length) { stateName = name; this.length = length; }
+
+        public float length { get; }
+        public int shortNameHash => Animator.StringToHash(stateName);
+        public bool IsName(string name) => stateName != null && stateName == name;
+    }
+
+    public struct AnimatorClipInfo
+    {
+        public AnimationClip clip { get; internal set; }
+        public float weight { get; internal set; }
+    }
+
+    // Unity keeps states in the controller asset; here the host fills them. The first state added is the default.
+    public class RuntimeAnimatorController : Object
+    {
+        internal class State
+        {
+            public string name, next;
+            public AnimationClip clip;
+            public StateMachineBehaviour[] behaviours;
+        }
+
+        internal readonly List<State> states = new List<State>();
+
+        public void AddState(string name, float length, string next = null, params StateMachineBehaviour[] behaviours)
+        {
+            states.Add(new State
+            {
+                name = name,
+                next = next,
+                clip = new AnimationClip { name = name, length = length },
+                behaviours = behaviours,
+            });
+        }
+
+        internal State Find(string name) => states.Find(s => s.name == name);
+    }
+
+    public class Animator : Behaviour
+    {
+        RuntimeAnimatorController controller;
+        // Runtime state, not copied by Instantiate: a clone starts afresh, as in Unity.
+        [System.NonSerialized] RuntimeAnimatorController.State current;
+        [System.NonSerialized] float stateTime;
+        [System.NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        [System.NonSerialized] readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
+
+        /// Stand-in only: every trigger set, in order (nothing consumes them: the controller has no transitions).
+        [System.NonSerialized] public readonly List<string> triggers = new List<string>();
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get => controller;
+            set
+            {
+                controller = value;
+                current = null;
+                if (isActiveAndEnabled) EnterDefault();
+            }
+        }
+
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                int h = (int)2166136261;
+                foreach (var ch in name ?? "") h = (h ^ ch) * 16777619;
+                return h;
+            }
+        }
+
+        public void Play(string stateName)
+        {
+            if (!isActiveAndEnabled || controller == null)
+            {
+                Debug.LogWarning("Animator is not playing an AnimatorController");
+                return;
+            }
+            EnterDefault();
+            var state = controller.Find(stateName);
+            if (state == null)
+            {
+                Debug.LogWarning("Animator.GotoState: State could not be found");
+                return;
+            }
+            if (state != current) GoTo(state); // the playing state is not restarted, as in Unity
+        }
+
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+        {
+            if (isActiveAndEnabled) EnterDefault();
+            return current == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = current.clip, weight = 1 } };
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            if (isActiveAndEnabled) EnterDefault();
+            return current == null ? default : Info(current);
+        }
+
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+        public void SetTrigger(string name) => triggers.Add(name);
+        public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
+        public float GetLayerWeight(int layerIndex) =>
+            layerWeights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1 : 0;
+
+        protected internal override void OnEngineUpdate()
+        {
+            EnterDefault();
+            if (current == null) return;
+            stateTime += Time.deltaTime;
+            if (current.next != null && stateTime >= current.clip.length)
+            {
+                var next = controller.Find(current.next);
+                if (next != null) GoTo(next);
+            }
+        }
+
+        // The animator starts in the controller's first state when it first runs.
+        void EnterDefault()
+        {
+            if (current != null || controller == null || controller.states.Count == 0) return;
+            Enter(controller.states[0]);
+        }
+
+        void GoTo(RuntimeAnimatorController.State state)
+        {
+            var old = current;
+            foreach (var b in old.behaviours) b.OnStateExit(this, Info(old), 0);
+            Enter(state);
+        }
+
+        void Enter(RuntimeAnimatorController.State state)
+        {
+            current = state;
+            stateTime = 0;
+            foreach (var b in state.behaviours) b.OnStateEnter(this, Info(state), 0);
+        }
+
+        static AnimatorStateInfo Info(RuntimeAnimatorController.State s) => new AnimatorStateInfo(s.name, s.clip.length);
+    }
+}

@@ -1,0 +1,98 @@
+// Stand-in for Unity's Resources.Load and the asset types it gives (TextAsset, AudioClip, Sprite, Font),
+// read from the "Resources" folder of the build output (the game's Assets/Resources, copied there).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+
+        internal TextAsset(byte[] bytes) { data = bytes; }
+
+        public byte[] bytes => data;
+
+        /// UTF-8, without a byte order mark (as Unity gives it).
+        public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
+    }
+
+    public class AudioClip : Object
+    {
+        /// Seconds.
+        public float length { get; internal set; }
+    }
+
+    public class Sprite : Object { }
+
+    public class Font : Object { }
+
+    public static class Resources
+    {
+        static readonly Dictionary<Type, string[]> extensions = new Dictionary<Type, string[]>
+        {
+            { typeof(TextAsset), new[] { ".txt", ".csv", ".json", ".xml", ".html", ".htm", ".yaml", ".bytes", ".fnt" } },
+            { typeof(AudioClip), new[] { ".wav", ".mp3", ".ogg", ".aif", ".aiff" } },
+            { typeof(Sprite), new[] { ".png", ".jpg", ".jpeg", ".psd", ".tga", ".gif", ".bmp" } },
+            { typeof(Font), new[] { ".ttf", ".otf" } },
+        };
+
+        // Loading the same asset again gives the same object, as long as it lives.
+        static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
+
+        static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        public static T Load<T>(string path) where T : Object
+        {
+            if (loaded.TryGetValue((path, typeof(T)), out var cached) && cached)
+                return (T)cached;
+            foreach (var kind in extensions.Where(k => typeof(T).IsAssignableFrom(k.Key)))
+            {
+                string file = kind.Value.Select(ext => Path.Combine(Root, path + ext)).FirstOrDefault(File.Exists);
+                if (file == null) continue;
+                Object asset = Read(kind.Key, file);
+                asset.name = Path.GetFileNameWithoutExtension(file);
+                loaded[(path, typeof(T))] = asset;
+                return (T)asset;
+            }
+            return null;
+        }
+
+        static Object Read(Type kind, string file)
+        {
+            if (kind == typeof(TextAsset)) return new TextAsset(File.ReadAllBytes(file));
+            if (kind == typeof(AudioClip)) return new AudioClip { length = WavLength(file) };
+            if (kind == typeof(Sprite)) return new Sprite();
+            return new Font();
+        }
+
+        /// The length in seconds of a .wav file from its header (data size / bytes per second); 0 for other formats.
+        static float WavLength(string file)
+        {
+            using (var reader = new BinaryReader(File.OpenRead(file)))
+            {
+                if (reader.BaseStream.Length < 12 || Encoding.ASCII.GetString(reader.ReadBytes(4)) != "RIFF") return 0;
+                reader.ReadBytes(8);
+                int byteRate = 0;
+                while (reader.BaseStream.Position + 8 <= reader.BaseStream.Length)
+                {
+                    string id = Encoding.ASCII.GetString(reader.ReadBytes(4));
+                    int size = reader.ReadInt32();
+                    long next = reader.BaseStream.Position + size + (size & 1);
+                    if (id == "fmt ")
+                    {
+                        reader.ReadBytes(8);
+                        byteRate = reader.ReadInt32();
+                    }
+                    else if (id == "data")
+                        return byteRate > 0 ? (float)size / byteRate : 0;
+                    reader.BaseStream.Position = next;
+                }
+                return 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// Each test starts and ends with the engine stand-in unloaded; scenes are built through Make.
+public abstract class EngineTest : IDisposable
+{
+    protected EngineTest() { Host.Reset(); }
+
+    public void Dispose() { Host.Reset(); }
+
+    /// An object at a world position under parent, with the given components added.
+    protected static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0, params Type[] components)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        go.transform.position = new Vector3(x, y, z);
+        foreach (var type in components) go.AddComponent(type);
+        return go;
+    }
+
+    /// An inactive root to build a scene under, as Unity loads one.
+    protected static GameObject Root(string name = "Scene")
+    {
+        var root = new GameObject(name);
+        root.SetActive(false);
+        return root;
+    }
+}
