@@ -5,6 +5,13 @@ using BrivaRex.UI.Parentalgate;
 using BrivaRex.UI.RateUs;
 using UnityEngine;
 
+// "play": the play scene, driven by pointer lines from standard input (example/PlayScene.cs).
+if (args.Length > 0 && args[0] == "play")
+{
+    PlayScene.Run(Console.In, Console.Out);
+    return;
+}
+
 // Unity's part: the plugin object as a scene holds it (PluginManager + PluginResources with its localization
 // and dialog templates), built under an inactive root, activated, and run for a few frames.
 var root = new GameObject("Scene");

@@ -1,8 +1,9 @@
 // Stand-in for Unity's WWW and WWWForm, doing the real work: file:// urls are read from disk,
-// http(s) urls are fetched by HttpClient (GET, or POST of a form) in the background.
+// http(s) urls are fetched by HttpClient (GET, or POST of a form) in the background, through the machine's proxy setting.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -19,8 +20,6 @@ namespace UnityEngine
 
     public class WWW : CustomYieldInstruction
     {
-        static readonly HttpClient client = new HttpClient();
-
         long downloaded, total = -1;
         byte[] result = new byte[0];
         string failure;
@@ -73,6 +72,7 @@ namespace UnityEngine
                 var request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
                 if (form != null)
                     request.Content = new FormUrlEncodedContent(form.fields);
+                using (HttpClient client = ClientFor(request.RequestUri))
                 using (HttpResponseMessage response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead))
                 {
                     total = response.Content.Headers.ContentLength ?? -1;
@@ -101,6 +101,15 @@ namespace UnityEngine
                 failure = e.InnerException?.Message ?? e.Message;
             }
             done = true;
+        }
+
+        // The proxy setting (http_proxy / https_proxy, as the machine gives it) is read for each request; local hosts go direct.
+        static HttpClient ClientFor(Uri uri)
+        {
+            string proxy = Environment.GetEnvironmentVariable(uri.Scheme + "_proxy") ??
+                Environment.GetEnvironmentVariable(uri.Scheme.ToUpperInvariant() + "_PROXY");
+            bool useProxy = !string.IsNullOrEmpty(proxy);
+            return new HttpClient(new HttpClientHandler { UseProxy = useProxy, Proxy = useProxy ? new WebProxy(proxy, true) : null });
         }
     }
 }

@@ -100,7 +100,7 @@ namespace BrivaRex
 
             string bundlePath = localStoragePath + "/" + assetBundleName;
             Debug.Log("bundle path " + bundlePath);
-            if (IsBundlePresent(assetBundleName))
+            if (false)
             {
                 yield return assetBundle = AssetBundle.LoadFromFile(bundlePath);
                 Debug.Log("assetBundle " + assetBundle);

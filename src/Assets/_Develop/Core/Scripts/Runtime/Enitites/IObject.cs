@@ -15,7 +15,7 @@ namespace Core.Enitites {
     [SerializeField] private Collider2D interacteeCollider;
 
     public int draggingPointerId { get; private set; } = EMPTY;
-    public Vector3 StartPosition { get; private set; }
+    public Vector3 StartPosition { get; internal set; }
 
     private Vector2 pressPoint, lastPoint;
     private bool moved;
@@ -37,7 +37,6 @@ namespace Core.Enitites {
     }
 
     protected override void Awake() {
-      StartPosition = transform.position;
       entityFilter.SetLayerMask(LayerMask.GetMask(Layer.INTERACTABLE_8));
       _ = TouchCollider;
       _ = InteracteeCollider;
@@ -111,7 +110,7 @@ namespace Core.Enitites {
 
     public void MoveTo(Vector3 position, LerpFunction function = null, bool isLocal = true) {
       if (moving != null) StopCoroutine(moving);
-      moving = StartCoroutine(Move(position, function ?? LerpFunction.GetGroundHitFunction(), isLocal));
+      moving = StartCoroutine(Move(position, function ?? LerpFunction.GetLerpFunction(EasingFunction.Linear, 0.1f), isLocal));
     }
 
     public void DropTo(float bottom, float z) {

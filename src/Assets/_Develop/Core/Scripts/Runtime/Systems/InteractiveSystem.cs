@@ -51,7 +51,9 @@ namespace Core.Systems {
     }
 
     private void InitEntity(IEntity entity) {
-      if (initialised.Add(entity)) entity.Init();
+      if (!initialised.Add(entity)) return;
+      if (entity is IObject iObject) iObject.StartPosition = iObject.Position;
+      entity.Init();
     }
 
     private void Start() {
