@@ -70,7 +70,7 @@ public class DataTests : EngineTest, IDisposable
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "local.txt"), "from assets");
         Utilities.SaveTextInPersistantStorage("cached.txt", "from cache");
-        var server = Serve(new Dictionary<string, byte[]> { ["/data/remote.txt"] = Encoding.UTF8.GetBytes("from server") }, out string url);
+        using var server = Serve(new Dictionary<string, byte[]> { ["/data/remote.txt"] = Encoding.UTF8.GetBytes("from server") }, out string url);
         string Get(string path)
         {
             string text = "?";

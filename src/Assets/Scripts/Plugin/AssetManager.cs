@@ -100,7 +100,7 @@ namespace BrivaRex
 
             string bundlePath = localStoragePath + "/" + assetBundleName;
             Debug.Log("bundle path " + bundlePath);
-            if (false)
+            if (IsBundlePresent(assetBundleName))
             {
                 yield return assetBundle = AssetBundle.LoadFromFile(bundlePath);
                 Debug.Log("assetBundle " + assetBundle);
