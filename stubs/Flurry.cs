@@ -1,4 +1,5 @@
-// Stand-in for the Flurry analytics SDK: nothing is sent; each logged event is kept in Flurry.Events for the host to read.
+// Stand-in for the Flurry analytics SDK: nothing is sent; each logged event is kept in Flurry.Events for the host to read
+// (cleared by Host.Reset).
 using System.Collections.Generic;
 
 namespace Flurry
@@ -14,6 +15,8 @@ namespace Flurry
 
         /// <summary>Stand-in only: the events logged so far, in order.</summary>
         public static readonly List<Event> Events = new List<Event>();
+
+        static Flurry() => UnityEngine.Host.Resetting += Events.Clear;
 
         public bool initialized { get; private set; }
 

@@ -8,7 +8,7 @@ using Xunit;
 public class PluginTests : EngineTest
 {
     /// The plugin object as a scene holds it: PluginManager + PluginResources with its localization and four
-    /// dialog templates as children, built inactive and then activated.
+    /// dialog templates as children, built inactive and then activated. Shared by PluginJobsTests.
     public static PluginManager BuildPlugin()
     {
         var go = new GameObject("PluginManager");
@@ -16,18 +16,20 @@ public class PluginTests : EngineTest
         var manager = go.AddComponent<PluginManager>();
         var resources = go.AddComponent<PluginResources>();
         resources.Localization = Resources.Load<TextAsset>("Localization");
-        resources.RateUsDialog = Template<RateUsDialog>("RateUsDialog", go);
+        resources.RateUsDialog = Template<RateUsDialog>("RateUsDialog", go, 2);
+        resources.RateUsDialog.rateUsDialog = resources.RateUsDialog.transform;
         resources.ParentalGate = Template<ParentalGate>("ParentalGate", go);
         resources.Feedback = Template<Feedback>("Feedback", go);
-        resources.RateUsStar = Template<RateUs>("RateUs", go);
+        resources.RateUsStar = Template<RateUs>("RateUs", go, 4);
         go.SetActive(true);
         return manager;
     }
 
-    static T Template<T>(string name, GameObject parent) where T : Component
+    // A dialog template with its Text children (the button and heading texts its prefab holds).
+    static T Template<T>(string name, GameObject parent, int texts = 0) where T : Component
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
+        var go = Make(name, parent.transform);
+        for (int i = 0; i < texts; i++) Make("Text" + i, go.transform, 0, 0, 0, typeof(UnityEngine.UI.Text));
         return go.AddComponent<T>();
     }
 
