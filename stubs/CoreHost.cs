@@ -52,6 +52,7 @@ namespace UnityEngine
             destroys.Clear();
             Time.time = 0;
             Time.frameCount = 0;
+            Debug.isDebugBuild = false;
             Resetting?.Invoke();
         }
 
@@ -143,6 +144,7 @@ namespace UnityEngine
             if (!obj) return;
             if (obj is GameObject go)
             {
+                if (go.activeInHierarchy) Deactivate(go); // OnDisable throughout before anything is destroyed, as in Unity
                 foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject);
                 foreach (var c in go.components.ToList()) DestroyNow(c);
                 go.transform.Attach(null);
@@ -281,7 +283,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => false;
+        public static bool isDebugBuild { get; set; }
         public static void Log(object message) { }
         public static void Log(object message, Object context) { }
         public static void LogWarning(object message) { }

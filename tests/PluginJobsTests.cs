@@ -114,6 +114,17 @@ public class PluginJobsTests : EngineTest
     }
 
     [Fact]
+    public void AnalyticsSendsNothingInADebugBuild()
+    {
+        Debug.isDebugBuild = true;
+        var analytics = PluginTests.BuildPlugin().analytics;
+        analytics.LogEvent("Start");
+        analytics.LogEvent("Win", "level", "3");
+        analytics.LogEvent("Play", true);
+        Assert.Empty(Events);
+    }
+
+    [Fact]
     public void RateUsDialogsAnswerAndLog()
     {
         Application.systemLanguage = SystemLanguage.German;
