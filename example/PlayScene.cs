@@ -19,8 +19,8 @@ public class PlayScene
 
     public const float FloorY = -4, ShelfY = 1, WeighY = -2;
 
-    /// Builds the scene under an inactive root, activates it and steps its first frame.
-    public static PlayScene Build()
+    /// Builds the scene under an inactive root (fill adds more to it), activates it and steps its first frame.
+    public static PlayScene Build(Action<Transform> fill = null)
     {
         var scene = new PlayScene();
         var root = new GameObject("PlayScene");
@@ -46,13 +46,14 @@ public class PlayScene
         scene.WeighMachine.weighingText = scene.WeighText;
 
         scene.Bags = new[] { Bag("Bag1", root.transform, -3), Bag("Bag2", root.transform, 0) };
+        fill?.Invoke(root.transform);
 
         root.SetActive(true);
         Host.Step();
         return scene;
     }
 
-    static T Add<T>(string name, Transform parent, float x, float y, float z) where T : Component
+    public static T Add<T>(string name, Transform parent, float x, float y, float z) where T : Component
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent, false);
@@ -61,7 +62,7 @@ public class PlayScene
     }
 
     // A box collider standing on the object's origin.
-    static void Box(IEntity entity, float width, float height)
+    public static void Box(IEntity entity, float width, float height)
     {
         entity.MainCollider.size = new Vector2(width, height);
         entity.MainCollider.offset = new Vector2(0, height / 2);
