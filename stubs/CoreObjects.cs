@@ -62,7 +62,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
@@ -125,7 +124,6 @@ namespace UnityEngine
         public GameObject gameObject { get => owner; internal set => owner = value; }
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
-        public string tag { get => owner.tag; set => owner.tag = value; }
 
         public Component GetComponent(Type type) => owner.GetComponent(type);
         public T GetComponent<T>() => owner.GetComponent<T>();
@@ -156,12 +154,6 @@ namespace UnityEngine
                 if (c != null && !(c is Object o && !o)) return c;
             }
             return default;
-        }
-        public T[] GetComponentsInParent<T>()
-        {
-            var list = new List<T>();
-            for (var t = transform; t != null; t = t.parent) list.AddRange(t.GetComponents<T>());
-            return list.ToArray();
         }
     }
 
@@ -240,7 +232,7 @@ namespace UnityEngine
 
         static GameObject CloneObject(GameObject source, Dictionary<Object, Object> map)
         {
-            var clone = new GameObject(source.name) { layer = source.layer, tag = source.tag, active = source.activeSelf };
+            var clone = new GameObject(source.name) { layer = source.layer, active = source.activeSelf };
             map[source] = clone;
             if (source.transform is RectTransform) clone.transform.ReplaceWith(new RectTransform());
             map[source.transform] = clone.transform;
@@ -302,8 +294,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     public class PropertyAttribute : Attribute { }
     public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-    public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
