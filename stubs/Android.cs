@@ -17,15 +17,9 @@ namespace UnityEngine
         /// <summary>Stand-in only: every call made through this object, in order.</summary>
         public readonly List<(string method, object[] args)> calls = new List<(string method, object[] args)>();
 
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className) { this.className = className; }
 
         public void Call(string methodName, params object[] args) => calls.Add((methodName, args));
-
-        public T Call<T>(string methodName, params object[] args)
-        {
-            calls.Add((methodName, args));
-            return default;
-        }
 
         protected static Dictionary<string, object> StaticsOf(string className)
         {
@@ -47,8 +41,6 @@ namespace UnityEngine
 
         public void SetStatic<T>(string fieldName, T val) => StaticsOf(className)[fieldName] = val;
 
-        public void CallStatic(string methodName, params object[] args) => calls.Add((methodName, args));
-
         // A singleton plugin answers getInstance with its one instance; other static methods return nothing.
         public T CallStatic<T>(string methodName, params object[] args)
         {
@@ -66,9 +58,7 @@ namespace UnityEngine
 
     public class AndroidJavaProxy
     {
-        public readonly AndroidJavaClass javaInterface;
-
-        public AndroidJavaProxy(string javaInterface) { this.javaInterface = new AndroidJavaClass(javaInterface); }
+        public AndroidJavaProxy(string javaInterface) { }
 
         // The Java side calls back: the C# method of that name takes the call.
         public virtual object Invoke(string methodName, object[] args)

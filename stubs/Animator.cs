@@ -18,17 +18,14 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         readonly string stateName;
-        internal AnimatorStateInfo(string name, float length) { stateName = name; this.length = length; }
+        internal AnimatorStateInfo(string name) { stateName = name; }
 
-        public float length { get; }
-        public int shortNameHash => Animator.StringToHash(stateName);
         public bool IsName(string name) => stateName != null && stateName == name;
     }
 
     public struct AnimatorClipInfo
     {
         public AnimationClip clip { get; internal set; }
-        public float weight { get; internal set; }
     }
 
     // Unity keeps states in the controller asset; here the host fills them. The first state added is the default.
@@ -80,16 +77,6 @@ namespace UnityEngine
             }
         }
 
-        public static int StringToHash(string name)
-        {
-            unchecked
-            {
-                int h = (int)2166136261;
-                foreach (var ch in name ?? "") h = (h ^ ch) * 16777619;
-                return h;
-            }
-        }
-
         public void Play(string stateName)
         {
             if (!isActiveAndEnabled || controller == null)
@@ -110,7 +97,7 @@ namespace UnityEngine
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
             if (isActiveAndEnabled) EnterDefault();
-            return current == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = current.clip, weight = 1 } };
+            return current == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = current.clip } };
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -159,6 +146,6 @@ namespace UnityEngine
             foreach (var b in state.behaviours) b.OnStateEnter(this, Info(state), 0);
         }
 
-        static AnimatorStateInfo Info(RuntimeAnimatorController.State s) => new AnimatorStateInfo(s.name, s.clip.length);
+        static AnimatorStateInfo Info(RuntimeAnimatorController.State s) => new AnimatorStateInfo(s.name);
     }
 }

@@ -24,20 +24,19 @@ namespace UnityEngine
 
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
-    /// The host may set each value (stand-in only setters); Host.Reset brings back the machine's own.
+    /// The host may set the values that have setters (stand-in only); Host.Reset brings back the machine's own.
     public static class Application
     {
-        static bool? playing;
         static string persistentPath, streamingPath, product;
         static SystemLanguage? language;
         static NetworkReachability? reachability;
 
         static Application() => Host.Resetting += () =>
         {
-            playing = null; persistentPath = streamingPath = product = null; language = null; reachability = null;
+            persistentPath = streamingPath = product = null; language = null; reachability = null;
         };
 
-        public static bool isPlaying { get => playing ?? true; set => playing = value; }
+        public static bool isPlaying => true;
 
         public static string productName
         {
@@ -125,7 +124,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out int v) ? v : defaultValue;
         public static void SetInt(string key, int value) => Prefs[key] = value;
-        public static void DeleteAll() => Prefs.Clear();
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs));
     }
 
@@ -159,12 +157,10 @@ namespace UnityEngine
         }
     }
 
-    /// The player's window size in pixels; the host may set it.
+    /// The player's window size in pixels.
     public static class Screen
     {
-        static Screen() => Host.Resetting += () => { width = 1920; height = 1080; };
-
-        public static int width { get; set; } = 1920;
-        public static int height { get; set; } = 1080;
+        public static int width => 1920;
+        public static int height => 1080;
     }
 }

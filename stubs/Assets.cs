@@ -14,8 +14,6 @@ namespace UnityEngine
 
         internal TextAsset(byte[] bytes) { data = bytes; }
 
-        public byte[] bytes => data;
-
         /// UTF-8, without a byte order mark (as Unity gives it).
         public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
     }

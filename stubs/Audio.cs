@@ -27,10 +27,6 @@ namespace UnityEngine
             playedTime = 0;
         }
 
-        public void Stop() => playing = false;
-
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
-
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null)

@@ -18,9 +18,7 @@ namespace Flurry
 
         static Flurry() => UnityEngine.Host.Resetting += Events.Clear;
 
-        public bool initialized { get; private set; }
-
-        public void init() => initialized = true;
+        public void init() { }
 
         public void LogEvent(string eventName) => LogEvent(eventName, null, false);
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input: the host sets the pointer between frames (Input.SetMouse, touchCount); a press or a
+// Stand-in for Unity's Input: the host sets the pointer between frames (Input.SetMouse); a press or a
 // release is reported by GetMouseButtonDown/Up only in the first frame stepped after it, as in Unity.
 namespace UnityEngine
 {
@@ -16,8 +16,8 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; private set; }
 
-        /// Settable by the host (stand-in only).
-        public static int touchCount { get; set; }
+        // No touches: the host drives the mouse.
+        public static int touchCount => 0;
 
         public static bool GetMouseButton(int button) => pressed[button];
         public static bool GetMouseButtonDown(int button) => downFrame[button] == Time.frameCount;
@@ -36,7 +36,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             mousePosition = Vector3.zero;
-            touchCount = 0;
             for (int i = 0; i < pressed.Length; i++)
             {
                 pressed[i] = false;

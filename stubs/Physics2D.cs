@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public int value { get; set; }
 
-        public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int mask) => new LayerMask { value = mask };
 
         // The project's layers are named "Layer_N"; an unknown name is -1, as in Unity.

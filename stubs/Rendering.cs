@@ -37,9 +37,7 @@ namespace UnityEngine
         int[] meshTriangles = new int[0];
 
         // Arrays are copied in and out, as in Unity.
-        public Vector3[] vertices { get => (Vector3[])meshVertices.Clone(); set => meshVertices = (Vector3[])value.Clone(); }
         public Vector2[] uv { get => (Vector2[])meshUv.Clone(); set => meshUv = (Vector2[])value.Clone(); }
-        public int[] triangles { get => (int[])meshTriangles.Clone(); set => meshTriangles = (int[])value.Clone(); }
 
         public void SetVertices(List<Vector3> inVertices) => meshVertices = inVertices.ToArray();
 
@@ -80,14 +78,11 @@ namespace UnityEngine
                     sharedMesh = sharedMesh == null ? new Mesh { owner = this } : sharedMesh.CopyFor(this);
                 return sharedMesh;
             }
-            set => sharedMesh = value;
         }
     }
 
     public class Camera : Behaviour
     {
-        float? fixedAspect;
-
         /// The first active and enabled camera (the scene has no tags here).
         public static Camera main
         {
@@ -99,15 +94,10 @@ namespace UnityEngine
             }
         }
 
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5;
 
-        /// Width over height: Screen.width / Screen.height unless set (the host may set it).
-        public float aspect
-        {
-            get => fixedAspect ?? (float)Screen.width / Screen.height;
-            set => fixedAspect = value;
-        }
+        /// Width over height: Screen.width / Screen.height.
+        public float aspect => (float)Screen.width / Screen.height;
 
         // Orthographic projection; the camera looks along its forward (+z) and z is the distance along it.
         public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -140,6 +130,5 @@ namespace UnityEngine.Rendering
 {
     public class SortingGroup : Behaviour
     {
-        public int sortingOrder { get; set; }
     }
 }

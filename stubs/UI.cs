@@ -1,5 +1,5 @@
 // Stand-in for Unity UI (Canvas, UnityEngine.UI graphics and controls, UnityEvent): nothing is drawn;
-// the values are kept, and a Button's onClick runs its listeners when the host invokes it.
+// the values are kept, and a Button's onClick keeps its listeners.
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -18,11 +18,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void Invoke()
-        {
-            foreach (var call in listeners.ToArray()) call();
-        }
     }
 }
 
@@ -37,7 +32,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
-        public Font font { get; set; }
     }
 
     public class Image : Graphic
@@ -49,7 +43,7 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : UnityEvent { }
 
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     public class InputField : MonoBehaviour
