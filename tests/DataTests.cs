@@ -26,7 +26,7 @@ public class DataTests : EngineTest, IDisposable
     [Fact]
     public void AssetManagerDownloadsABundleOrLoadsTheCachedOne()
     {
-        PluginTests.BuildPlugin();
+        PluginScene.Build();
         Application.persistentDataPath = dir;
         string store = Directory.CreateDirectory(Path.Combine(dir, "DownloadedAssetBundles")).FullName;
         byte[] Bundle(string entry)
@@ -64,7 +64,7 @@ public class DataTests : EngineTest, IDisposable
     [Fact]
     public void DataComesFromCacheElseServerElseStreamingAssets()
     {
-        PluginTests.BuildPlugin();
+        PluginScene.Build();
         Application.persistentDataPath = dir;
         Application.streamingAssetsPath = Directory.CreateDirectory(Path.Combine(dir, "assets")).FullName;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -235,7 +235,7 @@ public class PlaySceneJobsTests : EngineTest
     public void SceneSwitchSendsParcelsToTheTargetScene()
     {
         // Scene B (its own camera and a floor at -5) has been visited before and left.
-        PluginTests.BuildPlugin();
+        PluginScene.Build();
         var b = Root("B");
         var target = b.AddComponent<Core.Systems.InteractiveSystem>();
         Add<Camera>("Camera", b.transform, 0, 0, -10);

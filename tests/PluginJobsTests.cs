@@ -103,7 +103,7 @@ public class PluginJobsTests : EngineTest
     public void AnalyticsEventsGoToFlurry()
     {
         Stub.LogEvent("Early");
-        var analytics = PluginTests.BuildPlugin().analytics;
+        var analytics = PluginScene.Build().analytics;
         Stub.LogEvent("Win", "level", "3", "mode", "play");
         analytics.LogEvent("Start");
         analytics.LogEvent("Play", true);
@@ -117,7 +117,7 @@ public class PluginJobsTests : EngineTest
     public void AnalyticsSendsNothingInADebugBuild()
     {
         Debug.isDebugBuild = true;
-        var analytics = PluginTests.BuildPlugin().analytics;
+        var analytics = PluginScene.Build().analytics;
         analytics.LogEvent("Start");
         analytics.LogEvent("Win", "level", "3");
         analytics.LogEvent("Play", true);
@@ -129,7 +129,7 @@ public class PluginJobsTests : EngineTest
     {
         Application.systemLanguage = SystemLanguage.German;
         Application.productName = "Airport";
-        var ui = PluginTests.BuildPlugin().ui;
+        var ui = PluginScene.Build().ui;
         var answers = new List<bool>();
         string[] Texts(Component dialog) => dialog.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
 
@@ -162,7 +162,7 @@ public class PluginJobsTests : EngineTest
         {
             Host.Reset();
             Application.persistentDataPath = dir;
-            PluginTests.BuildPlugin();
+            PluginScene.Build();
             var root = Root();
             var love = Make("Game", root.transform, 0, 0, 0, typeof(Camera), typeof(GameManager), typeof(InteractiveSystem),
                 typeof(LovingTheGame)).GetComponent<LovingTheGame>();
@@ -193,7 +193,7 @@ public class PluginJobsTests : EngineTest
     [Fact]
     public void FeedbackPostsTheMessageWithDeviceDetails()
     {
-        var manager = PluginTests.BuildPlugin();
+        var manager = PluginScene.Build();
         var template = manager.Resources.Feedback;
         Set(template, "feedback", template.gameObject.AddComponent<InputField>(), "send", template.gameObject.AddComponent<Button>());
         Application.internetReachability = NetworkReachability.NotReachable;
@@ -235,7 +235,7 @@ public class PluginJobsTests : EngineTest
     [Fact]
     public void ParentalGatePassesFailsAndCancels()
     {
-        PluginTests.BuildPlugin();
+        PluginScene.Build();
         var heard = new List<bool>();
         ParentalGate Gate(string typed)
         {
@@ -270,7 +270,7 @@ public class PluginJobsTests : EngineTest
     [Fact]
     public void NativeDialogsReachThePluginAndAnswer()
     {
-        var ui = PluginTests.BuildPlugin().ui;
+        var ui = PluginScene.Build().ui;
         var plugin = BrivaRex.UI.NativePluginManager.PluginInstance;
         var heard = new List<string>();
         object[] Call(string method, params object[] expected)
@@ -302,7 +302,7 @@ public class PluginJobsTests : EngineTest
     [Fact]
     public void WebViewBridgeAndPanel()
     {
-        var manager = PluginTests.BuildPlugin();
+        var manager = PluginScene.Build();
         var plugin = BrivaRex.WebView.NativePluginManager.PluginInstance;
         manager.webView.loadWebView("apps", url => url + "?kid");
         var (method, args) = plugin.calls.Last();

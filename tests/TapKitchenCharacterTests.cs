@@ -308,7 +308,7 @@ public class TapKitchenCharacterTests : EngineTest
     [Fact]
     public void CharacterHoldsEatsChangesStateAndSitsOnTheToilet()
     {
-        PluginTests.BuildPlugin();
+        PluginScene.Build();
         var girl = Add<CharacterBehaviour>(7, Y);
         girl.gameObject.AddComponent<Animator>();
         var fist = girl.transform;
