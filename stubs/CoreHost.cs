@@ -19,6 +19,7 @@ namespace UnityEngine
         {
             for (int i = 0; i < frames; i++)
             {
+                DestroyDue(); // a destroy asked for between frames (in an Awake) is done before Start, as in Unity
                 Time.frameCount++;
                 Time.time += Time.deltaTime;
                 var behaviours = Live();
@@ -35,11 +36,16 @@ namespace UnityEngine
                 coroutines.RemoveAll(c => c.done);
                 foreach (var b in behaviours.OfType<MonoBehaviour>())
                     if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
-                foreach (var d in destroys.Where(d => d.at <= Time.time + 1e-4f).ToList())
-                {
-                    destroys.Remove(d);
-                    DestroyNow(d.obj);
-                }
+                DestroyDue();
+            }
+        }
+
+        static void DestroyDue()
+        {
+            foreach (var d in destroys.Where(d => d.at <= Time.time + 1e-4f).ToList())
+            {
+                destroys.Remove(d);
+                DestroyNow(d.obj);
             }
         }
 
@@ -282,9 +288,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static bool isDebugBuild { get; set; }
-        public static void Log(object message) { }
-        public static void Log(object message, Object context) { }
-        public static void LogWarning(object message) { }
+        public static void Log(object message) => Console.Error.WriteLine(message);
+        public static void Log(object message, Object context) => Log(message);
+        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogWarning(object message, Object context) { }
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
         public static void LogError(object message, Object context) => LogError(message);

@@ -235,24 +235,19 @@ public class PluginJobsTests : EngineTest
     [Fact]
     public void ParentalGatePassesFailsAndCancels()
     {
-        PluginScene.Build();
+        var ui = PluginScene.Build().ui;
         var heard = new List<bool>();
         ParentalGate Gate(string typed)
         {
-            var root = Root();
-            var gate = Make("ParentalGate", root.transform).AddComponent<ParentalGate>();
-            (gate.question, gate.answer) = ("3 x 4", "12");
-            Make("Question", gate.transform, 0, 0, 0, typeof(Text), typeof(QuestionText));
-            Make("Answer", gate.transform, 0, 0, 0, typeof(Text), typeof(AnswerText));
-            foreach (char digit in "123") Make(digit.ToString(), gate.transform, 0, 0, 0, typeof(PGButton));
-            Set(gate, "handler", (Action<bool>)heard.Add);
-            root.SetActive(true);
+            ui.showParentalDialog(3, 4, heard.Add);
             Host.Step();
+            var gate = Object.FindObjectOfType<ParentalGate>();
             foreach (char digit in typed) gate.transform.Find(digit.ToString()).GetComponent<PGButton>().Pressed();
             return gate;
         }
 
         var gate = Gate("12");
+        Assert.False(PluginManager.Instance.Resources.ParentalGate.gameObject.activeSelf);
         Assert.Equal(new[] { "3 x 4", "12" }, gate.GetComponentsInChildren<Text>().Select(t => t.text));
         Host.Step(45);
         Assert.Empty(heard);

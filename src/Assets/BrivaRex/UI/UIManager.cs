@@ -53,7 +53,11 @@ namespace BrivaRex.UI
 
         public void showParentalDialog(int num1, int num2, System.Action<bool> handler)
         {
-            handler.Invoke(true);
+            ParentalGate obj = Object.Instantiate(PluginManager.Instance.Resources.ParentalGate);
+            obj.question = num1 + " x " + num2;
+            obj.answer = (num1 * num2).ToString();
+            obj.handler = handler;
+            obj.gameObject.SetActive(true);
         }
 
         public void showConsentDialog(string serviceUrl, string privacyUrl, System.Action<string> handler = null)
