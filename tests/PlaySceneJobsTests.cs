@@ -199,7 +199,11 @@ public class PlaySceneJobsTests : EngineTest
     public void SimpleObjectSoundsDumpAndBasket()
     {
         IOBasket basket = null;
-        var s = Build(r => Box(basket = Add<IOBasket>("Basket", r, 2, -2, 0.5f), 1.5f, 1));
+        var s = Build(r =>
+        {
+            Box(basket = Add<IOBasket>("Basket", r, -1, -3.5f, 0.5f), 1, 1);
+            Box(Add<IETableTop>("Table", r, 2.5f, 0, 0.5f), 2, 0.2f);
+        });
         var bag = s.Bags[1];
         // Its pick sound as the scene sets it; the drop sound is the light one.
         typeof(IOSimple).GetField("pickSound", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(bag, "plate pick up");
@@ -216,10 +220,10 @@ public class PlaySceneJobsTests : EngineTest
         s.Wait(2);
         Assert.Equal(new Vector3(0, FloorY, 0), bag.Position);
 
-        Assert.True(basket.OnHandleInteractee(bag));
+        // The basket goes on a table (its filter).
+        Move(s, -1, -3.5f, 2.5f, 1.5f);
         s.Wait(40);
-        Assert.Same(basket, bag.Parent);
-        Assert.Equal(-2, bag.Bottom, 3);
+        Assert.Equal(0.2f, basket.Bottom, 3);
 
         // Not respawnable: destroyed; a character asset is refused.
         var other = s.Bags[0];

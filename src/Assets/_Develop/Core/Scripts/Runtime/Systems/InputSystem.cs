@@ -25,11 +25,6 @@ namespace Core.Systems {
       if (!Input.GetMouseButton(0)) holder = null;
     }
 
-    public void Cancel() {
-      holder = null;
-      noOFTouches = 0;
-    }
-
     private static IObject FrontMostAt(Vector2 point, List<IEntity> entities) {
       IObject front = null;
       foreach (var entity in entities) {

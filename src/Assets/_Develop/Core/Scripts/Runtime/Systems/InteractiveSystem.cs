@@ -72,9 +72,5 @@ namespace Core.Systems {
 
       iInputSystem.Update(current);
     }
-
-    private void OnDisable() {
-      iInputSystem.Cancel();
-    }
   }
 }
