@@ -6,8 +6,8 @@ using Core.Systems;
 using TMPro;
 using UnityEngine;
 
-/// The play scene as a scene holds it: a camera, an InteractiveSystem with a floor, a shelf, a weigh machine
-/// and two bags; the pointer is given through Input in world coordinates. Shared by the example and the tests.
+// The play scene as a scene holds it: a camera, an InteractiveSystem with a floor, a shelf, a weigh machine
+// and two bags; the pointer is given through Input in world coordinates. Shared by the example and the tests.
 public class PlayScene
 {
     public InteractiveSystem System;
@@ -19,7 +19,7 @@ public class PlayScene
 
     public const float FloorY = -4, ShelfY = 1, WeighY = -2;
 
-    /// Builds the scene under an inactive root (fill adds more to it), activates it and steps its first frame.
+    // Builds the scene under an inactive root (fill adds more to it), activates it and steps its first frame.
     public static PlayScene Build(Action<Transform> fill = null)
     {
         var scene = new PlayScene();
@@ -75,7 +75,7 @@ public class PlayScene
         return bag;
     }
 
-    /// Presses, drags or releases the pointer at a world point and steps one frame.
+    // Presses, drags or releases the pointer at a world point and steps one frame.
     public void Down(float x, float y) => Pointer(x, y, true);
     public void Drag(float x, float y) => Pointer(x, y, true);
     public void Up(float x, float y) => Pointer(x, y, false);
@@ -87,7 +87,7 @@ public class PlayScene
         Host.Step();
     }
 
-    /// Reads "down X Y", "drag X Y", "up X Y" and "wait N" lines; after each prints the bags and the scale's text.
+    // Reads "down X Y", "drag X Y", "up X Y" and "wait N" lines; after each prints the bags and the scale's text.
     public static void Run(TextReader input, TextWriter output)
     {
         var scene = Build();

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace PretendPlay.Airport2
 {
-    /// Switches day and night; taps are ignored while its animation plays (DayNightSwitchBehaviour).
+    // Switches day and night; taps are ignored while its animation plays (DayNightSwitchBehaviour).
     public class IODayNightSwitch : IOSimpleTap
     {
         public bool CanTap = true;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Library
 {
-    /// Easing curves from start to end as value goes from 0 to 1.
+    // Easing curves from start to end as value goes from 0 to 1.
     public static class EasingFunction
     {
         public delegate float Function(float start, float end, float value);

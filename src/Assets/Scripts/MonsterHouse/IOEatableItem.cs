@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace PretendPlay.MonsterHouse
 {
-    /// Food a knife cuts: each cut shows the next of its cut pieces.
+    // Food a knife cuts: each cut shows the next of its cut pieces.
     public class IOEatableItem : IOEatable
     {
         public GameObject[] cutPieces = new GameObject[0];

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace PretendPlay.MonsterHouse
 {
-    /// A jug or pot that tilts to pour while it is dragged over a liquid carrier.
+    // A jug or pot that tilts to pour while it is dragged over a liquid carrier.
     public class IORotatingFiller : IOSimple, ILiquidFiller
     {
         public SpriteRenderer renderer;
@@ -44,7 +44,7 @@ namespace PretendPlay.MonsterHouse
         }
     }
 
-    /// What a rotating filler pours into.
+    // What a rotating filler pours into.
     public class IOLiquidCarrier : IOSimple
     {
     }

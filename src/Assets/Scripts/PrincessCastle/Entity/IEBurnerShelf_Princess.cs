@@ -3,7 +3,7 @@ namespace PrincessCastle.Entity
     using Core.Enitites;
     using PrincessCastle.Object;
 
-    /// A burner: remembers the vessel standing on it so the fire switch can make it steam.
+    // A burner: remembers the vessel standing on it so the fire switch can make it steam.
     public class IEBurnerShelf_Princess : IEShelf
     {
         public bool onPlaceChecking;

@@ -1,11 +1,11 @@
 namespace PrincessCastle.Entity
 {
-    /// A stand for cups: a teapot does not pour into a cup standing on it.
+    // A stand for cups: a teapot does not pour into a cup standing on it.
     public class IECupStand_Princess : IEShelf
     {
     }
 
-    /// A stand for cutlery.
+    // A stand for cutlery.
     public class IECutleryStand_Princess : IEShelf
     {
     }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Core.Enitites.Character_2
 {
-    /// The character: its parts (hands, mouth) and its states (Stand, Sit, Sleep).
+    // The character: its parts (hands, mouth) and its states (Stand, Sit, Sleep).
     public class CharacterBehaviour : IObject
     {
         public Animator animator;

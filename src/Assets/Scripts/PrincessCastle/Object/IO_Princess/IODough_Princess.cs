@@ -2,7 +2,7 @@ namespace PrincessCastle.Object
 {
     using UnityEngine;
 
-    /// Dough a roller flattens: each roll shows its next rolled look.
+    // Dough a roller flattens: each roll shows its next rolled look.
     public class IODough_Princess : IOSObject_Princess
     {
         public GameObject[] rolledLooks = new GameObject[0];

@@ -2,7 +2,7 @@ namespace PrincessCastle.Object
 {
     using Core.Enitites;
 
-    /// Acts on an interactee after hovering over it totalCount times.
+    // Acts on an interactee after hovering over it totalCount times.
     public class IOHoverObject_Princess : IOSObject_Princess
     {
         public int totalCount;

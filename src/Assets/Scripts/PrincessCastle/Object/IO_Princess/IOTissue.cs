@@ -1,6 +1,6 @@
 namespace PrincessCastle
 {
-    /// A tissue: what a toilet flushes away.
+    // A tissue: what a toilet flushes away.
     public interface IOTissue
     {
     }
