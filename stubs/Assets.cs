@@ -18,11 +18,7 @@ namespace UnityEngine
         public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
     }
 
-    public class AudioClip : Object
-    {
-        /// Seconds.
-        public float length { get; internal set; }
-    }
+    public class AudioClip : Object { }
 
     public class Sprite : Object { }
 
@@ -62,35 +58,9 @@ namespace UnityEngine
         static Object Read(Type kind, string file)
         {
             if (kind == typeof(TextAsset)) return new TextAsset(File.ReadAllBytes(file));
-            if (kind == typeof(AudioClip)) return new AudioClip { length = WavLength(file) };
+            if (kind == typeof(AudioClip)) return new AudioClip();
             if (kind == typeof(Sprite)) return new Sprite();
             return new Font();
-        }
-
-        /// The length in seconds of a .wav file from its header (data size / bytes per second); 0 for other formats.
-        static float WavLength(string file)
-        {
-            using (var reader = new BinaryReader(File.OpenRead(file)))
-            {
-                if (reader.BaseStream.Length < 12 || Encoding.ASCII.GetString(reader.ReadBytes(4)) != "RIFF") return 0;
-                reader.ReadBytes(8);
-                int byteRate = 0;
-                while (reader.BaseStream.Position + 8 <= reader.BaseStream.Length)
-                {
-                    string id = Encoding.ASCII.GetString(reader.ReadBytes(4));
-                    int size = reader.ReadInt32();
-                    long next = reader.BaseStream.Position + size + (size & 1);
-                    if (id == "fmt ")
-                    {
-                        reader.ReadBytes(8);
-                        byteRate = reader.ReadInt32();
-                    }
-                    else if (id == "data")
-                        return byteRate > 0 ? (float)size / byteRate : 0;
-                    reader.BaseStream.Position = next;
-                }
-                return 0;
-            }
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's AudioSource: nothing is heard; each clip played is kept where a caller can read it,
-// and a played clip counts as playing for its length (forever when looped) until stopped.
+// and a source counts as playing once it has played a clip.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         // Runtime state, not copied by Instantiate.
-        [System.NonSerialized] float playedTime;
         [System.NonSerialized] bool playing;
 
         public AudioClip clip { get; set; }
@@ -24,7 +23,6 @@ namespace UnityEngine
             if (clip == null || !isActiveAndEnabled) return;
             playedClips.Add(clip);
             playing = true;
-            playedTime = 0;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
@@ -35,13 +33,6 @@ namespace UnityEngine
                 return;
             }
             if (isActiveAndEnabled) playedClips.Add(clip);
-        }
-
-        protected internal override void OnEngineUpdate()
-        {
-            if (!playing) return;
-            playedTime += Time.deltaTime;
-            if (!loop && (clip == null || playedTime >= clip.length)) playing = false;
         }
     }
 }

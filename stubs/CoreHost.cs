@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        /// Runs frames: Start, Update, engine components, coroutines, LateUpdate, then due destroys.
+        /// Runs frames: Start, Update, engine components, coroutines, then due destroys.
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++)
@@ -34,8 +34,6 @@ namespace UnityEngine
                 foreach (var co in coroutines.ToList())
                     if (!co.done && co.Ready()) Advance(co);
                 coroutines.RemoveAll(c => c.done);
-                foreach (var b in behaviours.OfType<MonoBehaviour>())
-                    if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
                 DestroyDue();
             }
         }
@@ -159,11 +157,7 @@ namespace UnityEngine
             else if (obj is Behaviour b)
             {
                 if (b.gameObject.activeInHierarchy) Sleep(b);
-                if (b is MonoBehaviour m)
-                {
-                    StopAllCoroutines(m);
-                    if (m.awoken) Send(m, "OnDestroy");
-                }
+                if (b is MonoBehaviour m) StopAllCoroutines(m);
                 if (!(b.gameObject.destroyed)) b.gameObject.components.Remove(b);
             }
             else if (obj is Component c && !(c is Transform)) c.gameObject.components.Remove(c);
@@ -187,11 +181,6 @@ namespace UnityEngine
         internal static void StopCoroutine(Coroutine co)
         {
             if (co != null) co.done = true;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var co in coroutines.Where(c => c.owner == owner && c.routine == routine)) co.done = true;
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)
@@ -244,13 +233,11 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone => true;
-        public virtual float progress => isDone ? 1 : 0;
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         object waitingFor;
@@ -260,7 +247,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
         }
 
@@ -291,10 +277,7 @@ namespace UnityEngine
         public static void Log(object message) => Console.Error.WriteLine(message);
         public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) { }
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 }

@@ -90,7 +90,7 @@ namespace UnityEngine
         // The shape's outline in local space (offset included); box and polygon share the queries below.
         internal abstract Vector2[] LocalOutline();
 
-        internal virtual Bounds WorldBounds()
+        internal Bounds WorldBounds()
         {
             var outline = LocalOutline();
             if (outline.Length == 0) return new Bounds(transform.TransformPoint(offset), Vector3.zero);
@@ -101,7 +101,7 @@ namespace UnityEngine
 
         Vector2 ToLocal(Vector2 world) => transform.InverseTransformPoint(new Vector3(world.x, world.y, transform.position.z));
 
-        internal virtual bool Contains(Vector2 world) => LocalContains(ToLocal(world));
+        internal bool Contains(Vector2 world) => LocalContains(ToLocal(world));
 
         // Even-odd rule over the outline.
         internal virtual bool LocalContains(Vector2 p)
@@ -119,7 +119,7 @@ namespace UnityEngine
 
         // Distance along a unit world direction to the shape; 0 when the origin is inside.
         // Worked in local space: the affine map keeps the ray parameter, so it is the world distance.
-        internal virtual bool Cast(Vector2 origin, Vector2 direction, out float distance)
+        internal bool Cast(Vector2 origin, Vector2 direction, out float distance)
         {
             distance = 0;
             var p = ToLocal(origin);
@@ -187,40 +187,7 @@ namespace UnityEngine
     {
         public float radius { get; set; } = 0.5f;
 
-        // A circle stays a circle: Unity scales the radius by the larger of the x and y scales.
-        Vector2 Center => transform.TransformPoint(offset);
-        float WorldRadius
-        {
-            get
-            {
-                var s = transform.lossyScale;
-                return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-            }
-        }
-
         internal override Vector2[] LocalOutline() => new Vector2[0];
-
-        internal override Bounds WorldBounds()
-        {
-            var r = WorldRadius;
-            return new Bounds(transform.TransformPoint(offset), new Vector3(2 * r, 2 * r, 0));
-        }
-
-        internal override bool Contains(Vector2 world) => (world - Center).magnitude <= WorldRadius;
-
-        internal override bool Cast(Vector2 origin, Vector2 direction, out float distance)
-        {
-            distance = 0;
-            var r = WorldRadius;
-            var m = origin - Center;
-            if (m.magnitude <= r) return true;
-            var b = m.x * direction.x + m.y * direction.y;
-            var c = m.x * m.x + m.y * m.y - r * r;
-            var disc = b * b - c;
-            if (b > 0 || disc < 0) return false;
-            distance = -b - (float)Math.Sqrt(disc);
-            return true;
-        }
     }
 
     public static class Physics2D

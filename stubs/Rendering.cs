@@ -43,42 +43,21 @@ namespace UnityEngine
 
         public void SetUVs(int channel, List<Vector2> uvs)
         {
-            if (channel != 0) throw new System.NotSupportedException("only uv channel 0 is kept");
             meshUv = uvs.ToArray();
         }
 
         public void SetTriangles(int[] triangles, int submesh)
         {
-            if (submesh != 0) throw new System.NotSupportedException("only submesh 0 is kept");
             meshTriangles = (int[])triangles.Clone();
         }
 
         // No GPU here: the data stays readable.
         public void UploadMeshData(bool markNoLongerReadable) { }
-
-        internal MeshFilter owner; // the filter that made this copy
-
-        internal Mesh CopyFor(MeshFilter filter) => new Mesh
-        {
-            name = name + " Instance", owner = filter,
-            meshVertices = meshVertices, meshUv = meshUv, meshTriangles = meshTriangles,
-        };
     }
 
     public class MeshFilter : Component
     {
-        public Mesh sharedMesh { get; set; }
-
-        // As in Unity: the first read makes this filter's own copy of the shared mesh (or a new empty mesh).
-        public Mesh mesh
-        {
-            get
-            {
-                if (sharedMesh == null || sharedMesh.owner != this)
-                    sharedMesh = sharedMesh == null ? new Mesh { owner = this } : sharedMesh.CopyFor(this);
-                return sharedMesh;
-            }
-        }
+        public Mesh mesh { get; } = new Mesh();
     }
 
     public class Camera : Behaviour
