@@ -15,13 +15,8 @@ namespace UnityEngine
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
-    public struct AnimatorStateInfo
-    {
-        readonly string stateName;
-        internal AnimatorStateInfo(string name) { stateName = name; }
-
-        public bool IsName(string name) => stateName != null && stateName == name;
-    }
+    // Only the type: the game's behaviours take it and read nothing from it.
+    public struct AnimatorStateInfo { }
 
     public struct AnimatorClipInfo
     {
@@ -63,7 +58,7 @@ namespace UnityEngine
         [System.NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [System.NonSerialized] readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 
-        /// Stand-in only: every trigger set, in order (nothing consumes them: the controller has no transitions).
+        // Stand-in only: every trigger set, in order (nothing consumes them: the controller has no transitions).
         [System.NonSerialized] public readonly List<string> triggers = new List<string>();
 
         public RuntimeAnimatorController runtimeAnimatorController
@@ -100,12 +95,6 @@ namespace UnityEngine
             return current == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = current.clip } };
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            if (isActiveAndEnabled) EnterDefault();
-            return current == null ? default : Info(current);
-        }
-
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public void SetTrigger(string name) => triggers.Add(name);
@@ -135,7 +124,7 @@ namespace UnityEngine
         void GoTo(RuntimeAnimatorController.State state)
         {
             var old = current;
-            foreach (var b in old.behaviours) b.OnStateExit(this, Info(old), 0);
+            foreach (var b in old.behaviours) b.OnStateExit(this, default, 0);
             Enter(state);
         }
 
@@ -143,9 +132,7 @@ namespace UnityEngine
         {
             current = state;
             stateTime = 0;
-            foreach (var b in state.behaviours) b.OnStateEnter(this, Info(state), 0);
+            foreach (var b in state.behaviours) b.OnStateEnter(this, default, 0);
         }
-
-        static AnimatorStateInfo Info(RuntimeAnimatorController.State s) => new AnimatorStateInfo(s.name);
     }
 }

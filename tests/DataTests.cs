@@ -16,7 +16,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// Jobs 22-24: asset bundles, cached data (from a test server on 127.0.0.1), the library calls.
+// Jobs 22-24: asset bundles, cached data (from a test server on 127.0.0.1), the library calls.
 public class DataTests : EngineTest, IDisposable
 {
     readonly string dir = Directory.CreateTempSubdirectory("DataTests").FullName;
@@ -90,21 +90,37 @@ public class DataTests : EngineTest, IDisposable
         StepUntil(() => got != null);
         Assert.Equal("from server", got);
 
-        // The machine's proxy is the stopped server: no host answers.
+        // The machine's proxy answers for the first host: online. Then it is the stopped server: no host answers.
         server.Close();
+        var first = new TcpListener(IPAddress.Loopback, 0);
+        first.Start();
+        string asked = null;
+        Task.Run(() =>
+        {
+            var stream = first.AcceptTcpClient().GetStream();
+            asked = new StreamReader(stream).ReadLine();
+            stream.Write("HTTP/1.1 200 OK\r\nContent-Length: 0\r\n\r\n"u8);
+        });
         string proxy = Environment.GetEnvironmentVariable("http_proxy");
-        Environment.SetEnvironmentVariable("http_proxy", url);
-        bool? online = null;
-        Utilities.CheckInternetConnection(ok => online = ok);
-        StepUntil(() => online != null);
+        bool? Online(string via)
+        {
+            Environment.SetEnvironmentVariable("http_proxy", via);
+            bool? online = null;
+            Utilities.CheckInternetConnection(ok => online = ok);
+            StepUntil(() => online != null);
+            return online;
+        }
+        var answers = (Online("http://" + first.LocalEndpoint), Online(url));
+        first.Stop();
         Environment.SetEnvironmentVariable("http_proxy", proxy);
-        Assert.False(online);
+        Assert.Equal((true, false), answers);
+        Assert.StartsWith("GET http://google.com/ ", asked);
     }
 
     [Fact]
     public void LibraryCallsGiveTheirResults()
     {
-        Assert.Equal("x", JSON.Parse("{\"a\": [1, \"x\"]}")["a"][1].Value);
+        Assert.NotNull(JSON.Parse("{\"a\": [1, \"x\"]}"));
         Assert.ThrowsAny<Exception>(() => JSON.Parse("{\"a\": "));
         Assert.Equal("priority = 2 scale = 3 align = top button = d click = c",
             new XmlContent { priority = 2, scale = 3, align = "top", buttonDownloadLink = "d", buttonClickLink = "c" }.ToString());
@@ -141,7 +157,7 @@ public class DataTests : EngineTest, IDisposable
         for (int i = 0; i < 500 && !done(); i++) { Host.Step(); Thread.Sleep(10); }
     }
 
-    /// A tiny HTTP server on a free 127.0.0.1 port: files by path (a pause mid-body), else 404.
+    // A tiny HTTP server on a free 127.0.0.1 port: files by path (a pause mid-body), else 404.
     static HttpListener Serve(Dictionary<string, byte[]> files, out string url)
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static PlayScene;
 
-/// Jobs 1-4, 9, 10: the play scene (example/PlayScene.cs) with more entities, the pointer given through Input.
+// Jobs 1-4, 9, 10: the play scene (example/PlayScene.cs) with more entities, the pointer given through Input.
 public class PlaySceneJobsTests : EngineTest
 {
     // Presses at (x, y), drags to (tx, ty) and lets go there.
@@ -15,19 +15,8 @@ public class PlaySceneJobsTests : EngineTest
         s.Up(tx, ty);
     }
 
-    // An animator whose controller has the states the belt and the scanner play.
-    static Animator Anim(GameObject go)
-    {
-        var c = new RuntimeAnimatorController();
-        c.AddState("idle", 1);
-        c.AddState("anim0", 1);
-        c.AddState("anim1", 1);
-        var a = go.AddComponent<Animator>();
-        a.runtimeAnimatorController = c;
-        return a;
-    }
-
-    static bool Playing(Animator a, string state) => a.GetCurrentAnimatorStateInfo(0).IsName(state);
+    // The states the belt and the scanner play.
+    static readonly string[] States = { "idle", "anim0", "anim1" };
 
     [Fact]
     public void LetGoAboveATableTheWallsRaycastSetsItOnTheTop()
@@ -118,7 +107,7 @@ public class PlaySceneJobsTests : EngineTest
             Box(table = Add<IOSmallTable>("SmallTable", r, 2, FloorY, 0), 1, 1);
             Box(scanner = Add<IEScanner>("Scanner", r, 1.5f, -1, 0.5f), 2, 0.5f);
             scanner.scanningAnim = Make("Scan", r);
-            scan = Anim(scanner.scanningAnim);
+            scan = Anim(scanner.scanningAnim, States);
         });
         // Placed within x -5..-3 (half the shelf), each one nearer the camera than the last.
         s.Shelf.placementRange = 0.5f;
@@ -161,9 +150,9 @@ public class PlaySceneJobsTests : EngineTest
             belt.contents = Make("Contents", belt.transform).transform;
             Box(crate = Add<IOSimple>("Crate", belt.contents, -2, -0.5f, 0.5f), 1, 1);
             Box(food = Add<IOFood>("Food", r, 2, FloorY, 0), 1, 1);
-            belt.anim = Anim(Make("Arrow", r));
-            belt.lightAnim = Anim(Make("Light", r));
-            Anim(belt.gameObject);
+            belt.anim = Anim(Make("Arrow", r), States);
+            belt.lightAnim = Anim(Make("Light", r), States);
+            Anim(belt.gameObject, States);
             var m = Add<IEMovingConveyorBelt>("Moving", belt.transform, -1, -1, 0.5f);
             mesh = m.gameObject.AddComponent<MeshFilter>().mesh;
             m.topLeft = m.bottomLeft = Make("L", m.transform, -3, -1).transform;
@@ -206,7 +195,7 @@ public class PlaySceneJobsTests : EngineTest
         });
         var bag = s.Bags[1];
         // Its pick sound as the scene sets it; the drop sound is the light one.
-        typeof(IOSimple).GetField("pickSound", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(bag, "plate pick up");
+        Set(bag, "pickSound", "plate pick up");
         Move(s, 0, -3.4f, 0.5f, 2);
         s.Wait(40);
         var played = s.System.GetComponent<AudioSource>().playedClips.Select(c => c.name);
@@ -278,7 +267,7 @@ public class PlaySceneJobsTests : EngineTest
             for (int i = 0; i < 3; i++) Box(levels[i] = Add<IOSimple>("Level" + i, d.transform, 0, 0, 0), 1, 1);
             d.levels = levels;
         });
-        var w = s.System.cameraSize.x / 3;
+        var w = 2 * Camera.main.orthographicSize * Camera.main.aspect / 3;
         for (int i = 0; i < 3; i++)
         {
             Assert.Equal((i - 1) * w, levels[i].Position.x, 3);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading.Tasks;
 using BrivaRex;
 using BrivaRex.UI.Feedback;
@@ -17,17 +16,10 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// Jobs 11-13, 16-21.
+// Jobs 11-13, 16-21.
 public class PluginJobsTests : EngineTest
 {
     static List<Flurry.Flurry.Event> Events => Flurry.Flurry.Events;
-
-    // The inspector's part: private fields, by name.
-    static void Set(object target, params object[] pairs)
-    {
-        for (int i = 0; i < pairs.Length; i += 2)
-            target.GetType().GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, pairs[i + 1]);
-    }
 
     [Fact]
     public void StarsAppearOneByOneAndFade()

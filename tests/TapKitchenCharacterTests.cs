@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Core;
 using Core.Enitites;
 using Core.Enitites.Character_2;
@@ -10,7 +9,7 @@ using PrincessCastle.Object;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 5-8 in the play scene, driven through Input.
+// Jobs 5-8 in the play scene, driven through Input.
 public class TapKitchenCharacterTests : EngineTest
 {
     const float Y = PlayScene.FloorY + 0.5f; // a unit box on the floor
@@ -22,20 +21,10 @@ public class TapKitchenCharacterTests : EngineTest
     void Build() => s = PlayScene.Build(t => { r.transform.SetParent(t); r.SetActive(true); });
 
     T Add<T>(float x, float y, float z = 0, Component p = null, string name = "") where T : Component =>
-        Make(name, p ? p.transform : r.transform, x, y, z, typeof(T)).GetComponent<T>();
+        PlayScene.Add<T>(name, p ? p.transform : r.transform, x, y, z);
 
     // Active, outside the scene.
-    static T Prefab<T>() where T : Component => Make("", null, 50, 50, 0, typeof(T)).GetComponent<T>();
-
-    static Animator Anim(Component c, params string[] states)
-    {
-        var a = c.gameObject.AddComponent<Animator>();
-        a.runtimeAnimatorController = new RuntimeAnimatorController();
-        foreach (var s in states) a.runtimeAnimatorController.AddState(s, 1);
-        return a;
-    }
-
-    static bool Is(Animator a, string n) => a.GetCurrentAnimatorStateInfo(0).IsName(n);
+    static T Prefab<T>() where T : Component => PlayScene.Add<T>("", null, 50, 50, 0);
 
     bool Played(string clip) => s.System.GetComponent<AudioSource>().playedClips.Any(c => c.name == clip);
 
@@ -45,10 +34,6 @@ public class TapKitchenCharacterTests : EngineTest
         a[1].SetActive(false);
         return a;
     }
-
-    // A [SerializeField] the scene fills.
-    static void Set(object o, string field, object v) =>
-        o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, v);
 
     void Tap(Component c)
     {
@@ -74,7 +59,7 @@ public class TapKitchenCharacterTests : EngineTest
         var food = Add<SpriteRenderer>(-5, Y, 0, gift, "food");
         food.enabled = false;
         gift.PoofAnim = Make("Poof", r.transform);
-        var poof = Anim(gift.PoofAnim.transform, "idle", "anim0");
+        var poof = Anim(gift.PoofAnim, "idle", "anim0");
         var machine = Add<TicketMachine>(2, 2);
         machine.delay = 1;
         machine.ticket = Prefab<IOSimple>().gameObject;
@@ -91,7 +76,7 @@ public class TapKitchenCharacterTests : EngineTest
         var vessel = Add<IOBurnerVessel_Princess>(5.5f, Y);
         vessel.steam = Make("Steam", vessel.transform);
         var sw = Add<IODayNightSwitch>(-3, 4);
-        var swAnim = Anim(sw, "Idle");
+        var swAnim = Anim(sw.gameObject, "Idle");
         swAnim.runtimeAnimatorController.AddState("anim1", 0.5f, "Idle", new DayNightSwitchBehaviour());
         foreach (var t in new IOSimpleTap[] { machine, tv, steamSw, fireSw, sw }) t.isStatic = true;
         steamSw.states = States(steamSw);
@@ -101,7 +86,7 @@ public class TapKitchenCharacterTests : EngineTest
         Tap(gift);
         Assert.Equal("Scene_03", food.transform.parent.name);
         s.Wait(30);
-        Assert.True(food.enabled && Is(poof, "anim0"));
+        Assert.True(food.enabled && Playing(poof, "anim0"));
         s.Wait(15);
         Assert.True(gift == null);
 
@@ -125,7 +110,7 @@ public class TapKitchenCharacterTests : EngineTest
         Assert.True(steamSw.steam.activeSelf && vessel.steam.activeSelf);
 
         Tap(sw);
-        Assert.True(Is(swAnim, "anim1") && !sw.CanTap);
+        Assert.True(Playing(swAnim, "anim1") && !sw.CanTap);
         Tap(sw);
         Assert.Equal(1, sw.CurrentState);
         s.Wait(25);
@@ -141,7 +126,7 @@ public class TapKitchenCharacterTests : EngineTest
         oven.states = States(oven);
         oven.stillObject = Make("Still", oven.transform);
         oven.animObject = Make("Fry", oven.transform);
-        Anim(oven.animObject.transform, "Fryingmachine");
+        Anim(oven.animObject, "Fryingmachine");
         oven.platePrefab = Prefab<IOPlateSimple>().gameObject;
         return oven;
     }
@@ -337,7 +322,7 @@ public class TapKitchenCharacterTests : EngineTest
         toilet.restPoint = new Vector3(0, 0.5f, -0.1f);
         toilet.gameObject.AddComponent<Animator>();
         toilet.gameObject.AddComponent<AudioSource>();
-        toilet.animator1 = Anim(Make("Flush", r.transform).transform, "Idle", "PlayFlush");
+        toilet.animator1 = Anim(Make("Flush", r.transform), "Idle", "PlayFlush");
         var tissue = Add<IOTissue_Princess>(3, 4);
         Build();
 
@@ -372,7 +357,7 @@ public class TapKitchenCharacterTests : EngineTest
         Assert.Null(bag.Parent);
         Move(tissue, toilet);
         Assert.True(tissue == null);
-        Assert.True(Is(toilet.animator1, "PlayFlush"));
+        Assert.True(Playing(toilet.animator1, "PlayFlush"));
         Move(girl, toilet);
         Assert.Same(toilet, girl.Parent);
         Assert.True(new Vector3(0, 1, -0.1f) == girl.LocalPosition);
