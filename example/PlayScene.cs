@@ -54,11 +54,14 @@ public class PlayScene
     }
 
     public static T Add<T>(string name, Transform parent, float x, float y, float z) where T : Component
+        => Add(name, parent, x, y, z).AddComponent<T>();
+
+    public static GameObject Add(string name, Transform parent, float x, float y, float z)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent, false);
         go.transform.position = new Vector3(x, y, z);
-        return go.AddComponent<T>();
+        return go;
     }
 
     // A box collider standing on the object's origin.

@@ -24,7 +24,7 @@ namespace UnityEngine
 
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
-    /// The host may set the values that have setters (stand-in only); Host.Reset brings back the machine's own.
+    // The host may set the values that have setters (stand-in only); Host.Reset brings back the machine's own.
     public static class Application
     {
         static string persistentPath, streamingPath, product;
@@ -44,7 +44,7 @@ namespace UnityEngine
             set => product = value;
         }
 
-        /// A folder of this product's own under the temp folder, made when first asked for.
+        // A folder of this product's own under the temp folder, made when first asked for.
         public static string persistentDataPath
         {
             get
@@ -97,7 +97,7 @@ namespace UnityEngine
         }
     }
 
-    /// Kept in memory, written to a file under persistentDataPath on Save.
+    // Kept in memory, written to a file under persistentDataPath on Save.
     public static class PlayerPrefs
     {
         static Dictionary<string, int> prefs;
@@ -136,14 +136,14 @@ namespace UnityEngine
 
         public static string operatingSystem => RuntimeInformation.OSDescription;
 
-        /// In megabytes.
+        // In megabytes.
         public static int systemMemorySize => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
 
         public static string processorType =>
             ReadLines("/proc/cpuinfo").FirstOrDefault(l => l.StartsWith("model name"))?.Split(':')[1].Trim()
             ?? RuntimeInformation.ProcessArchitecture.ToString();
 
-        /// No graphics device here: the name Unity gives when it runs without one.
+        // No graphics device here: the name Unity gives when it runs without one.
         public static string graphicsDeviceName => "Null Device";
 
         public static int graphicsMemorySize => 0;
@@ -157,7 +157,7 @@ namespace UnityEngine
         }
     }
 
-    /// The player's window size in pixels.
+    // The player's window size in pixels.
     public static class Screen
     {
         public static int width => 1920;

@@ -13,7 +13,7 @@ namespace UnityEngine
         readonly Dictionary<string, byte[]> entries = new Dictionary<string, byte[]>();
         readonly List<Object> loadedAssets = new List<Object>();
 
-        /// The bundle at that path, or null (with an error) when it can't be read.
+        // The bundle at that path, or null (with an error) when it can't be read.
         public static AssetBundle LoadFromFile(string path)
         {
             try
@@ -38,12 +38,12 @@ namespace UnityEngine
 
         public bool isStreamedSceneAssetBundle => entries.Keys.Any(IsScene);
 
-        /// Lower-case paths of the assets (scenes are listed by GetAllScenePaths).
+        // Lower-case paths of the assets (scenes are listed by GetAllScenePaths).
         public string[] GetAllAssetNames() => entries.Keys.Where(k => !IsScene(k)).Select(k => k.ToLowerInvariant()).ToArray();
 
         public string[] GetAllScenePaths() => entries.Keys.Where(IsScene).ToArray();
 
-        /// The asset found by its path or its file name (with or without extension), case ignored.
+        // The asset found by its path or its file name (with or without extension), case ignored.
         public AssetBundleRequest LoadAssetAsync(string name)
         {
             string key = entries.Keys.Where(k => !IsScene(k)).FirstOrDefault(k =>
@@ -59,7 +59,7 @@ namespace UnityEngine
             return new AssetBundleRequest(asset);
         }
 
-        /// Frees the bundle; with true, the assets loaded from it are destroyed too.
+        // Frees the bundle; with true, the assets loaded from it are destroyed too.
         public void Unload(bool unloadAllLoadedObjects)
         {
             if (unloadAllLoadedObjects)
@@ -72,7 +72,7 @@ namespace UnityEngine
         static bool IsScene(string path) => path.EndsWith(".unity", StringComparison.OrdinalIgnoreCase);
     }
 
-    /// Loading from the bundle's memory ends at once: the request is done when made.
+    // Loading from the bundle's memory ends at once: the request is done when made.
     public class AssetBundleRequest : AsyncOperation
     {
         public Object asset { get; }
@@ -96,7 +96,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => active;
 
-        /// Records the loaded scene (its name is the file name without extension); the load is done at once.
+        // Records the loaded scene (its name is the file name without extension); the load is done at once.
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             active = new Scene { name = Path.GetFileNameWithoutExtension(sceneName) };

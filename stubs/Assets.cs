@@ -14,7 +14,7 @@ namespace UnityEngine
 
         internal TextAsset(byte[] bytes) { data = bytes; }
 
-        /// UTF-8, without a byte order mark (as Unity gives it).
+        // UTF-8, without a byte order mark (as Unity gives it).
         public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
     }
 

@@ -13,7 +13,7 @@ namespace UnityEngine
         public float volume { get; set; } = 1;
         public bool loop { get; set; }
 
-        /// Stand-in only: every clip played (Play and PlayOneShot), in order.
+        // Stand-in only: every clip played (Play and PlayOneShot), in order.
         [System.NonSerialized] public readonly List<AudioClip> playedClips = new List<AudioClip>();
 
         public bool isPlaying => playing && isActiveAndEnabled;

@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        /// Runs frames: Start, Update, engine components, coroutines, then due destroys.
+        // Runs frames: Start, Update, engine components, coroutines, then due destroys.
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++)
@@ -47,7 +47,7 @@ namespace UnityEngine
             }
         }
 
-        /// Unloads everything: every object is destroyed (without messages), time and input start again.
+        // Unloads everything: every object is destroyed (without messages), time and input start again.
         public static void Reset()
         {
             foreach (var g in GameObject.all) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
@@ -60,7 +60,7 @@ namespace UnityEngine
             Resetting?.Invoke();
         }
 
-        /// Stand-ins that keep static state clear it here.
+        // Stand-ins that keep static state clear it here.
         internal static event Action Resetting;
 
         static List<Behaviour> Live() => GameObject.all.ToList().SelectMany(g => g.components.ToList()).OfType<Behaviour>().ToList();
@@ -93,7 +93,7 @@ namespace UnityEngine
             else if (wasActive && !now) Deactivate(go);
         }
 
-        /// A GameObject became active in the hierarchy: Awake (first time) and OnEnable down its subtree.
+        // A GameObject became active in the hierarchy: Awake (first time) and OnEnable down its subtree.
         internal static void Activate(GameObject go)
         {
             foreach (var b in go.components.OfType<Behaviour>().ToList())
@@ -188,7 +188,7 @@ namespace UnityEngine
             foreach (var co in coroutines.Where(c => ReferenceEquals(c.owner, owner))) co.done = true;
         }
 
-        /// Runs a coroutine to its next yield; a nested IEnumerator runs at once, inside it.
+        // Runs a coroutine to its next yield; a nested IEnumerator runs at once, inside it.
         static void Advance(Coroutine co)
         {
             while (!co.done)

@@ -108,7 +108,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public static GameObject Find(string name) => all.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
     }
@@ -168,7 +167,7 @@ namespace UnityEngine
 
         public bool isActiveAndEnabled => isEnabled && gameObject && gameObject.activeInHierarchy;
 
-        /// Called once a frame for every active and enabled Behaviour: engine components advance here.
+        // Called once a frame for every active and enabled Behaviour: engine components advance here.
         protected internal virtual void OnEngineUpdate() { }
     }
 
@@ -181,7 +180,7 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
     }
 
-    /// Instantiate: clones the hierarchy, copies serialized fields and points internal references at the clones.
+    // Instantiate: clones the hierarchy, copies serialized fields and points internal references at the clones.
     static class Cloner
     {
         public static T Clone<T>(T original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation) where T : Object

@@ -69,7 +69,7 @@ namespace UnityEngine
             Host.ActivationChanged(gameObject, was);
         }
 
-        /// Re-parents without keeping the world position and without activation messages.
+        // Re-parents without keeping the world position and without activation messages.
         internal void Attach(Transform newParent)
         {
             parentTransform?.children.Remove(this);

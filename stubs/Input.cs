@@ -23,7 +23,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => downFrame[button] == Time.frameCount;
         public static bool GetMouseButtonUp(int button) => upFrame[button] == Time.frameCount;
 
-        /// Stand-in only: the pointer at a screen position (pixels), the button held or not; seen from the next frame.
+        // Stand-in only: the pointer at a screen position (pixels), the button held or not; seen from the next frame.
         public static void SetMouse(Vector3 screenPosition, bool buttonPressed, int button = 0)
         {
             mousePosition = screenPosition;

@@ -62,7 +62,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        /// The first active and enabled camera (the scene has no tags here).
+        // The first active and enabled camera (the scene has no tags here).
         public static Camera main
         {
             get
@@ -75,7 +75,7 @@ namespace UnityEngine
 
         public float orthographicSize { get; set; } = 5;
 
-        /// Width over height: Screen.width / Screen.height.
+        // Width over height: Screen.width / Screen.height.
         public float aspect => (float)Screen.width / Screen.height;
 
         // Orthographic projection; the camera looks along its forward (+z) and z is the distance along it.

@@ -8,7 +8,7 @@ namespace TMPro
 {
     public class TextMeshProUGUI : UnityEngine.UI.Graphic
     {
-        /// Stand-in only: the size of one line and one character, in the RectTransform's local units.
+        // Stand-in only: the size of one line and one character, in the RectTransform's local units.
         public const float LineHeight = 50, CharacterWidth = 25;
 
         static readonly Regex tag = new Regex("<[^<>]*>");
@@ -17,7 +17,7 @@ namespace TMPro
 
         public void SetText(string sourceText) => text = sourceText;
 
-        /// Local-space bounds of the text, centred on the RectTransform's pivot.
+        // Local-space bounds of the text, centred on the RectTransform's pivot.
         public Bounds bounds
         {
             get

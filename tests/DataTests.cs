@@ -134,7 +134,7 @@ public class DataTests : EngineTest, IDisposable
         box.offset = new Vector2(1, 0);
         from.GetComponent<PolygonCollider2D>().points = new[] { Vector2.zero, Vector2.up, Vector2.right };
         from.GetComponent<CircleCollider2D>().radius = 4;
-        foreach (var shape in to.GetComponents<Collider2D>()) shape.CopyFrom((Collider2D)from.GetComponent(shape.GetType()));
+        foreach (var shape in shapes) ((Collider2D)to.GetComponent(shape)).CopyFrom((Collider2D)from.GetComponent(shape));
         var toBox = to.GetComponent<BoxCollider2D>();
         Assert.Equal(new Vector2(2, 3), toBox.size);
         Assert.Equal(new Vector2(1, 0), toBox.offset);

@@ -15,9 +15,7 @@ public abstract class EngineTest : IDisposable
     // An object at a world position under parent, with the given components added.
     protected static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0, params Type[] components)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.position = new Vector3(x, y, z);
+        var go = PlayScene.Add(name, parent, x, y, z);
         foreach (var type in components) go.AddComponent(type);
         return go;
     }
