@@ -102,13 +102,21 @@ public class PlayScene
             if (words.Length == 0) continue;
             float X() => float.Parse(words[1], inv);
             float Y() => float.Parse(words[2], inv);
-            switch (words[0])
+            try
             {
-                case "down": scene.Down(X(), Y()); break;
-                case "drag": scene.Drag(X(), Y()); break;
-                case "up": scene.Up(X(), Y()); break;
-                case "wait": scene.Wait(int.Parse(words[1], inv)); break;
-                default: output.WriteLine("unknown: " + line); continue;
+                switch (words[0])
+                {
+                    case "down": scene.Down(X(), Y()); break;
+                    case "drag": scene.Drag(X(), Y()); break;
+                    case "up": scene.Up(X(), Y()); break;
+                    case "wait": scene.Wait(int.Parse(words[1], inv)); break;
+                    default: output.WriteLine("unknown: " + line); continue;
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            {
+                output.WriteLine("bad: " + line);
+                continue;
             }
             output.WriteLine(line);
             foreach (var bag in scene.Bags)

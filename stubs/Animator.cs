@@ -53,7 +53,7 @@ namespace UnityEngine
     {
         RuntimeAnimatorController controller;
         // Runtime state, not copied by Instantiate: a clone starts afresh, as in Unity.
-        [System.NonSerialized] RuntimeAnimatorController.State current;
+        [System.NonSerialized] RuntimeAnimatorController.State current, pending;
         [System.NonSerialized] float stateTime;
         [System.NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [System.NonSerialized] readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
@@ -86,7 +86,7 @@ namespace UnityEngine
                 Debug.LogWarning("Animator.GotoState: State could not be found");
                 return;
             }
-            if (state != current) GoTo(state); // the playing state is not restarted, as in Unity
+            pending = state; // taken up at the animator's next update, as in Unity
         }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
@@ -102,11 +102,15 @@ namespace UnityEngine
         public float GetLayerWeight(int layerIndex) =>
             layerWeights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1 : 0;
 
-        protected internal override void OnEngineUpdate()
+        protected internal override void OnEngineUpdate() => Update(Time.deltaTime);
+
+        public void Update(float deltaTime)
         {
             EnterDefault();
             if (current == null) return;
-            stateTime += Time.deltaTime;
+            if (pending != null && pending != current) GoTo(pending); // the playing state is not restarted, as in Unity
+            pending = null;
+            stateTime += deltaTime;
             if (current.next != null && stateTime >= current.clip.length)
             {
                 var next = controller.Find(current.next);

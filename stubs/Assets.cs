@@ -14,6 +14,8 @@ namespace UnityEngine
 
         internal TextAsset(byte[] bytes) { data = bytes; }
 
+        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
+
         // UTF-8, without a byte order mark (as Unity gives it).
         public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
     }

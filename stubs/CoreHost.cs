@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        // Runs frames: Start, Update, engine components, coroutines, then due destroys.
+        // Runs frames: Start, Update, coroutines, engine components (the animators, after the scripts, as in Unity), then due destroys.
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++)
@@ -25,15 +25,13 @@ namespace UnityEngine
                 var behaviours = Live();
                 foreach (var b in behaviours.OfType<MonoBehaviour>())
                     if (!b.started && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
-                foreach (var b in behaviours)
-                {
-                    if (!b.isActiveAndEnabled) continue;
-                    if (b is MonoBehaviour m) { if (m.started) Send(m, "Update"); }
-                    else b.OnEngineUpdate();
-                }
+                foreach (var m in behaviours.OfType<MonoBehaviour>())
+                    if (m.started && m.isActiveAndEnabled) Send(m, "Update");
                 foreach (var co in coroutines.ToList())
                     if (!co.done && co.Ready()) Advance(co);
                 coroutines.RemoveAll(c => c.done);
+                foreach (var b in behaviours)
+                    if (!(b is MonoBehaviour) && b.isActiveAndEnabled) b.OnEngineUpdate();
                 DestroyDue();
             }
         }

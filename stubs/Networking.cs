@@ -87,13 +87,9 @@ namespace UnityEngine
                             Interlocked.Add(ref downloaded, n);
                         }
                     }
-                    if (response.IsSuccessStatusCode)
-                        result = received.ToArray();
-                    else
-                    {
+                    result = received.ToArray(); // an error status keeps its page, as in Unity
+                    if (!response.IsSuccessStatusCode)
                         failure = (int)response.StatusCode + " " + response.ReasonPhrase;
-                        Interlocked.Exchange(ref downloaded, 0);
-                    }
                 }
             }
             catch (Exception e)

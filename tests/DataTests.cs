@@ -37,7 +37,11 @@ public class DataTests : EngineTest, IDisposable
             return zip.ToArray();
         }
         File.WriteAllBytes(Path.Combine(store, "levels"), Bundle("Assets/Scenes/Level2.unity"));
-        using var server = Serve(new Dictionary<string, byte[]> { ["/bundles/food"] = Bundle("Assets/Food/Cake.txt") }, out string url);
+        using var server = Serve(new Dictionary<string, byte[]>
+        {
+            ["/bundles/food"] = Bundle("Assets/Food/Cake.txt"),
+            ["/bundles/drink"] = Bundle("Assets/Drink/Tea.txt"),
+        }, out string url);
 
         var food = new AssetManager(url + "bundles/");
         var progress = new List<int>();
@@ -52,6 +56,14 @@ public class DataTests : EngineTest, IDisposable
         food.UnloadAssets();
         Assert.True(cake == null);
         Assert.Null(food.GetAssetNames());
+
+        // The same manager: a server's error page is not kept as a bundle; the next bundle comes from the same address.
+        var missing = food.DownloadOrLoadAssetBundle("missing");
+        StepUntil(() => !missing.MoveNext());
+        Assert.False(File.Exists(Path.Combine(store, "missing")));
+        Utilities.StartCoroutine(food.DownloadOrLoadAssetBundle("drink"));
+        StepUntil(() => food.GetAssetNames() != null);
+        Assert.Equal(new[] { "assets/drink/tea.txt" }, food.GetAssetNames());
 
         // Not on the server: only the cached copy can load.
         var levels = new AssetManager(url + "bundles/");
@@ -70,7 +82,8 @@ public class DataTests : EngineTest, IDisposable
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "local.txt"), "from assets");
         Utilities.SaveTextInPersistantStorage("cached.txt", "from cache");
-        using var server = Serve(new Dictionary<string, byte[]> { ["/data/remote.txt"] = Encoding.UTF8.GetBytes("from server") }, out string url);
+        using var server = Serve(new Dictionary<string, byte[]> { ["/data/remote.txt"] = Encoding.UTF8.GetBytes("from server"),
+            ["/packed/local.txt"] = Encoding.UTF8.GetBytes("from packed assets") }, out string url);
         string Get(string path)
         {
             string text = "?";
@@ -84,6 +97,8 @@ public class DataTests : EngineTest, IDisposable
         Assert.Equal("from server", File.ReadAllText(Path.Combine(dir, "remote.txt")));
         Assert.Equal("from assets", Get("local.txt"));
         Assert.Null(Get("none.txt"));
+        Application.streamingAssetsPath = url + "packed"; // a url of its own, as on WebGL
+        Assert.Equal("from packed assets", Get("local.txt"));
 
         string got = null;
         Utilities.SendGetRequest(url + "data/remote.txt", www => got = www.text);
@@ -157,7 +172,7 @@ public class DataTests : EngineTest, IDisposable
         for (int i = 0; i < 500 && !done(); i++) { Host.Step(); Thread.Sleep(10); }
     }
 
-    // A tiny HTTP server on a free 127.0.0.1 port: files by path (a pause mid-body), else 404.
+    // A tiny HTTP server on a free 127.0.0.1 port: files by path (a pause mid-body), else 404 with its page.
     static HttpListener Serve(Dictionary<string, byte[]> files, out string url)
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -181,7 +196,11 @@ public class DataTests : EngineTest, IDisposable
                     await Task.Delay(200);
                     response.OutputStream.Write(body, body.Length / 2, body.Length - body.Length / 2);
                 }
-                else response.StatusCode = 404;
+                else
+                {
+                    response.StatusCode = 404;
+                    response.OutputStream.Write("Not Found"u8);
+                }
                 response.Close();
             }
         });

@@ -28,11 +28,16 @@ public class PluginTests : EngineTest
     public void LocalizationAnswersInTheSystemLanguageWithEnglishFallback()
     {
         Application.systemLanguage = SystemLanguage.German;
-        var localization = PluginScene.Build().localization;
+        var manager = PluginScene.Build();
+        var localization = manager.localization;
 
         Assert.Equal("Später", localization.GetText("later", "Later"));
         Assert.Equal("Gefällt dir", localization.GetText("enjoy", "Enjoying"));
         Assert.Equal("Tap a star to rate it on the store.", localization.GetText("tap_text", "none"));
         Assert.Equal("none", localization.GetText("no_such_key", "none"));
+
+        // The same table saved with Windows line ends.
+        manager.Resources.Localization = new TextAsset(manager.Resources.Localization.text.Replace("\n", "\r\n"));
+        Assert.Equal("Gefällt dir", new BrivaRex.Localization.CSV.LocalizationManager().GetText("enjoy", "Enjoying"));
     }
 }

@@ -126,7 +126,9 @@ public class TapKitchenCharacterTests : EngineTest
         oven.states = States(oven);
         oven.stillObject = Make("Still", oven.transform);
         oven.animObject = Make("Fry", oven.transform);
-        Anim(oven.animObject, "Fryingmachine");
+        var fry = Anim(oven.animObject).runtimeAnimatorController;
+        fry.AddState("Idle", 5); // the food is done after the frying clip's 1 s, not the idle clip's
+        fry.AddState("Fryingmachine", 1);
         oven.platePrefab = Prefab<IOPlateSimple>().gameObject;
         return oven;
     }

@@ -23,7 +23,7 @@ public class GiftBox : IOSimpleTap
     public override bool OnTap(Vector2 worldPos, int pointerId)
     {
         Transform child;
-        for (int i = 0; i < transform.childCount; i++)
+        for (int i = transform.childCount - 1; i >= 0; i--)
         {
             child = transform.GetChild(i);
 

@@ -58,7 +58,7 @@ namespace BrivaRex
 
             // If file is not available in cache or internet fetch from assets
             filePath = Path.Combine(Application.streamingAssetsPath, path);
-            www = new WWW("file:///" + filePath);
+            www = new WWW(filePath.Contains("://") ? filePath : "file:///" + filePath);
             PluginManager.Log("Downloading from " + www.url);
             yield return www;
             if (www.error != null)

@@ -10,7 +10,7 @@ namespace Library.Extensions
             for (var t = transform; t != null; t = t.parent)
             {
                 var component = t.GetComponent<T>();
-                if (component != null)
+                if (component as Object != null)
                     return component;
             }
             return default;

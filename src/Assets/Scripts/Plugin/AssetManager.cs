@@ -26,7 +26,7 @@ namespace BrivaRex
             }
             catch (Exception)
             {
-
+                return null;
             }
             return bundleRequest.asset;
         }
@@ -107,17 +107,17 @@ namespace BrivaRex
             }
             else
             {
-                uri = uri + assetBundleName;
+                string url = uri + assetBundleName;
                 if (!File.Exists(bundlePath))
                 {
-                    WWW www = new WWW(uri);
+                    WWW www = new WWW(url);
                     while (!www.isDone)
                     {
                         if (downloadProgress != null)
                             downloadProgress((int)(www.progress * 100));
                         yield return null;
                     }
-                    if (www.bytesDownloaded > 0)
+                    if (www.error == null && www.bytesDownloaded > 0)
                     {
                         using (FileStream fs = File.Create(bundlePath))
                         {

@@ -40,6 +40,11 @@ namespace BrivaRex.UI.Feedback
         IEnumerator Request(WWW www)
         {
             yield return www;
+            if (www.error != null)
+            {
+                send.enabled = true;
+                yield break;
+            }
             Destroy(gameObject);
         }
 

@@ -36,6 +36,8 @@ namespace BrivaRex.UI.Parentalgate
 
         public void ButtonPressed (string num)
         {
+            if (typed.Length >= answer.Length)
+                return;
             typed += num;
             UpdateText ();
             if (typed.Length >= answer.Length) {

@@ -67,7 +67,7 @@ namespace BrivaRex.Localization.CSV
         {
             string language = UnityEngine.Application.systemLanguage.ToString();
 
-            string[] lines = csv.text.Split(new[] { '\n' });
+            string[] lines = csv.text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
 
             localizationData = new LocalizationData(lines, language);
 

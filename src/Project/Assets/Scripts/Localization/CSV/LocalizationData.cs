@@ -33,7 +33,9 @@ namespace BrivaRex.Localization.CSV
                     continue;
 
                 string[] valuesForKey = new string[headerColumnsCount];
-                System.Array.Copy(splitLine, languageIndex * headerColumnsCount + 1, valuesForKey, 0, headerColumnsCount);
+                int start = languageIndex * headerColumnsCount + 1;
+                if (splitLine.Length > start)
+                    System.Array.Copy(splitLine, start, valuesForKey, 0, System.Math.Min(headerColumnsCount, splitLine.Length - start));
 
                 for (int j = 0; j < valuesForKey.Length; j++)
                 {
@@ -52,7 +54,7 @@ namespace BrivaRex.Localization.CSV
                                 valueForKey = UnityEngine.Resources.Load<UnityEngine.Sprite>(valuesForKey[j]);
                                 break;
                         }
-                        data[columnNames[j]].Add(key, valueForKey);
+                        data[columnNames[j]][key] = valueForKey;
                     }
                 }
             }

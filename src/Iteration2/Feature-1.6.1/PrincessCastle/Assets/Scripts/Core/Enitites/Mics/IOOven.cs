@@ -127,6 +127,7 @@ namespace Core.Enitites
                     EnableTouchCollider(false);
                     SetAllActive(false);
                     anim.Play("Fryingmachine");
+                    anim.Update(0);
                     
                     float t = anim.GetCurrentAnimatorClipInfo(0)[0].clip.length;
                     eatable.PrepareEatable(t);

@@ -62,7 +62,8 @@ namespace Core.Enitites
         protected override void OnChildRemoved(IEntity child)
         {
             base.OnChildRemoved(child);
-            this.child = null;
+            if (child == this.child)
+                this.child = null;
         }
 
         public void PlaceEatable(IObject eatable)
