@@ -67,7 +67,7 @@ namespace UnityEngine
             set
             {
                 controller = value;
-                current = null;
+                current = pending = null;
                 if (isActiveAndEnabled) EnterDefault();
             }
         }
