@@ -16,7 +16,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 22-24: asset bundles, cached data (from a test server on 127.0.0.1), the library calls.
+// Asset bundles, cached data (from a test server on 127.0.0.1), the library calls.
 public class DataTests : EngineTest, IDisposable
 {
     readonly string dir = Directory.CreateTempSubdirectory("DataTests").FullName;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1 and 2: the play scene (example/PlayScene.cs) driven through Input.
+// The play scene (example/PlayScene.cs) driven through Input.
 public class PlayTests : EngineTest
 {
     [Fact]

@@ -9,7 +9,7 @@ using PrincessCastle.Object;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5-8 in the play scene, driven through Input.
+// Tap objects, the kitchen, the princess tools and the character in the play scene, driven through Input.
 public class TapKitchenCharacterTests : EngineTest
 {
     const float Y = PlayScene.FloorY + 0.5f; // a unit box on the floor

@@ -7,7 +7,7 @@ public class DynamicLevels : IObject
     public IObject[] levels;
     public float halfDist;
     public float dist;
-    private float te = 0, w;
+    private float totalWidth = 0, width;
     public override void Init()
     {
         print("cameraSize  :  " + iSystem.cameraSize);
@@ -29,9 +29,9 @@ public class DynamicLevels : IObject
 
         foreach (IObject t in levels)
         {
-            w = t.Width;
-            te += w;
-            print("total width :" + te);
+            width = t.Width;
+            totalWidth += width;
+            print("total width :" + totalWidth);
         }
     }
     public void ButtonPlacing()

@@ -4,12 +4,12 @@ using TMPro;
 public class IEWeighMachine : IEShelf
 {
     public TextMeshProUGUI weighingText;
-    int w;
+    int weight;
 
     public override void Init()
     {
         base.Init();
-        SetText(w);
+        SetText(weight);
         acceptInterateeSound = Resources.Load<AudioClip>("Audio/weight machine");
     }
     public override bool OnHandleInteractee(IObject interactee)
@@ -17,22 +17,22 @@ public class IEWeighMachine : IEShelf
         if (interactee.Bottom < Bottom)
             return false;
         HandleInteractee(interactee);
-        w = w + (int)(interactee.Width * 20);
-        weighingText.SetText(w + ".00");
-        SetText(w);
+        weight = weight + (int)(interactee.Width * 20);
+        weighingText.SetText(weight + ".00");
+        SetText(weight);
         return true;
     }
 
     protected override void OnChildRemoved(IEntity child)
     {
         base.OnChildRemoved(child);
-        w = w - (int)(child.Width*20);
-        SetText(w);
+        weight = weight - (int)(child.Width*20);
+        SetText(weight);
     }
 
-    private void SetText(int w)
+    private void SetText(int weight)
     {
-        weighingText.SetText(w + ".00");
+        weighingText.SetText(weight + ".00");
     }
 
     protected override float SetPlacementRange(float pos)

@@ -10,13 +10,13 @@ public class SideWall : IEWall
     public override bool OnHandleInteractee(IObject interactee)
     {
         float x = interactee.Position.x;
-        float _y = ((p2.position.y - p1.position.y) / (p2.position.x - p1.position.x)) * (x - p1.position.x) + p1.position.y;
-        _y = Mathf.Clamp(_y, p2.position.y, p1.position.y);
-        _y = _y - yDown;
-        if (interactee.Position.y >= _y)
+        float y = ((p2.position.y - p1.position.y) / (p2.position.x - p1.position.x)) * (x - p1.position.x) + p1.position.y;
+        y = Mathf.Clamp(y, p2.position.y, p1.position.y);
+        y = y - yDown;
+        if (interactee.Position.y >= y)
         {
-            _y = _y >= limit ? _y : limit;
-            interactee.DropTo(_y, transform.position.z - depth);
+            y = y >= limit ? y : limit;
+            interactee.DropTo(y, transform.position.z - depth);
         }
         return true;
     }

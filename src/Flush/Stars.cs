@@ -28,19 +28,19 @@ public class Stars : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        var s = new List<GameObject>();
+        var clones = new List<GameObject>();
         for (int i = 0; i < maxCount; i++)
         {
             var clone = Instantiate(star, Vector3.zero, Quaternion.identity);
-            s.Add(clone);
+            clones.Add(clone);
             clone.SetActive(false);
             clone.transform.parent = transform;
         }
-        stars = s.Select(go => new StarsStruct(go, go.transform, go.GetComponent<SpriteRenderer>())).ToArray();
-        foreach (var s_ in stars)
+        stars = clones.Select(go => new StarsStruct(go, go.transform, go.GetComponent<SpriteRenderer>())).ToArray();
+        foreach (var item in stars)
         {
-            var color_ = s_.SpriteRenderer.color;
-            s_.SpriteRenderer.color = new Color(color_.r, color_.g, color_.b, 0);
+            var color = item.SpriteRenderer.color;
+            item.SpriteRenderer.color = new Color(color.r, color.g, color.b, 0);
         }
     }
 
@@ -77,11 +77,11 @@ public class Stars : MonoBehaviour
         var alpha = 0f;
         while (alpha <= 1)
         {
-            foreach (var s_ in stars)
+            foreach (var item in stars)
             {
-                var color_ = s_.SpriteRenderer.color;
-                color_ = new Color(color_.r, color_.g, color_.b, alpha);
-                s_.SpriteRenderer.color = color_;
+                var color = item.SpriteRenderer.color;
+                color = new Color(color.r, color.g, color.b, alpha);
+                item.SpriteRenderer.color = color;
             }
             alpha += (Time.deltaTime / 2);
             yield return null;
@@ -96,11 +96,11 @@ public class Stars : MonoBehaviour
         var alpha = 1f;
         while (alpha >= 0)
         {
-            foreach (var s_ in stars)
+            foreach (var item in stars)
             {
-                var color_ = s_.SpriteRenderer.color;
-                color_ = new Color(color_.r, color_.g, color_.b, alpha);
-                s_.SpriteRenderer.color = color_;
+                var color = item.SpriteRenderer.color;
+                color = new Color(color.r, color.g, color.b, alpha);
+                item.SpriteRenderer.color = color;
             }
             alpha -= (Time.deltaTime / 2);
             yield return null;

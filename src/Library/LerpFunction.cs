@@ -4,12 +4,12 @@ namespace Library
 {
     public class LerpFunction
     {
-        public delegate void IObjectDelegate(IObject iObjct);
+        public delegate void IObjectDelegate(IObject iObject);
         public EasingFunction.Function function;
         public float step;
         public WaitForSeconds wait;
         /// This function is invoked when Coroutine completed.
-        public LerpFunction.IObjectDelegate OnFinish = null;
+        public IObjectDelegate OnFinish = null;
         /// Makes a ground hit sound when Coroutine is completed(just like a ball bouncing and hit the ground).
         public bool playGroundHitSound = false;
 

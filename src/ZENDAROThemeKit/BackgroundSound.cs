@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class BackgroundSound_ : MonoBehaviour
+public class BackgroundSound : MonoBehaviour
 {
 
     [SerializeField]

@@ -50,14 +50,14 @@ namespace Core.Enitites
                 pos.y += Random.Range(-2f, 2f);
 
                 parcel.Position = pos;
-                SetISystemRecursisvely(parcel);
+                SetISystemRecursively(parcel);
                 parcel.OnReleased();
             }
 
             parcels.Clear();
         }
 
-        void SetISystemRecursisvely(IEntity iEntity)
+        void SetISystemRecursively(IEntity iEntity)
         {
             foreach(IEntity child in iEntity.GetComponentsInChildren<IEntity>())
             {

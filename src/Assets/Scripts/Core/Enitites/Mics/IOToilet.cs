@@ -11,14 +11,14 @@ namespace Core.Enitites
 
         IObject child;
         public Animator animator;
-        AudioSource sound1;
+        AudioSource flushSound;
         public Animator animator1;
         public override void Init()
         {
             id = 9;
             onReleaseFilter.AddInteractors(ID.THERMOCOOL_4, ID.SOFT_DRINK_FOIL_5, ID.BOUNDARIES_26);
             animator = GetComponent<Animator>();
-            sound1 = GetComponent<AudioSource>();
+            flushSound = GetComponent<AudioSource>();
         }
 
         public override bool OnHandleInteractee(IObject interactee)
@@ -35,7 +35,7 @@ namespace Core.Enitites
             {
                 interactee.OnDump();
                 animator1.Play("PlayFlush");
-                sound1.Play();
+                flushSound.Play();
             }
             else
             {
@@ -96,7 +96,7 @@ namespace Core.Enitites
                 animator.SetTrigger("idle");
             }
             animator1.Play("PlayFlush");
-            sound1.Play();
+            flushSound.Play();
             
         }
     }

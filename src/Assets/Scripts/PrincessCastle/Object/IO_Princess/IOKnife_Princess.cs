@@ -51,15 +51,15 @@ namespace PrincessCastle.Object
         }
         IEnumerator KnifeRotation()
         {
-            float angle = 141.2f;
-            float angle1 = 77.66f;
-            float angle2 = 90f;
-            for (float i = angle2; i <= angle; i += 5f)
+            float topAngle = 141.2f;
+            float endAngle = 77.66f;
+            float startAngle = 90f;
+            for (float i = startAngle; i <= topAngle; i += 5f)
             {
                 SetKnifeRotation(i);
                 yield return null;
             }
-            for (float i = angle; i >= angle1; i -= 5f)
+            for (float i = topAngle; i >= endAngle; i -= 5f)
             {
                 SetKnifeRotation(i);
                 yield return null;

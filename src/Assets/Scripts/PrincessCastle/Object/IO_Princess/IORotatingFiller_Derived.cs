@@ -60,9 +60,9 @@ namespace PrincessCastle.Object
             for (int i = 0; i < hitCount; i++)
             {
                 var iEntity = iSystem.GetIEntityByInstanceId(scannedColliders[i].GetInstanceID());
-                if (iEntity is IORotatingObj_Princess ll && ll)
+                if (iEntity is IORotatingObj_Princess rotatingObj && rotatingObj)
                 {
-                    return ll;
+                    return rotatingObj;
                 }
             }
             return null;

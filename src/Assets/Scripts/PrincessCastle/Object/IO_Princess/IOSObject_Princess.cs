@@ -20,9 +20,9 @@ namespace PrincessCastle.Object
             if(spriteRenderer) 
                 SetSortingOrder(0);
         }
-        public void SetSortingOrder(int a) 
+        public void SetSortingOrder(int order) 
         {
-            spriteRenderer.sortingOrder = a;
+            spriteRenderer.sortingOrder = order;
         }
     }
 }

@@ -22,10 +22,10 @@ namespace PrincessCastle.Object
             for (int i = 0; i < hitCount; i++)
             {
                 var iEntity = iSystem.GetIEntityByInstanceId(scannedColliders[i].GetInstanceID());
-                if (iEntity is IORotatingObj_Princess ll && ll)
+                if (iEntity is IORotatingObj_Princess rotatingObj && rotatingObj)
                 {
-                    if (!(ll.Parent is Entity.IECupStand_Princess) && !(ll.Parent is Entity.IECutleryStand_Princess))
-                        return ll;
+                    if (!(rotatingObj.Parent is Entity.IECupStand_Princess) && !(rotatingObj.Parent is Entity.IECutleryStand_Princess))
+                        return rotatingObj;
                 }
             }
             return null;

@@ -16,8 +16,8 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 11-13, 16-21.
-public class PluginJobsTests : EngineTest
+// The stars, credits and background sound, and the plugin layer: analytics, dialogs, native bridge, web view.
+public class PluginLayerTests : EngineTest
 {
     static List<Flurry.Flurry.Event> Events => Flurry.Flurry.Events;
 
@@ -77,7 +77,7 @@ public class PluginJobsTests : EngineTest
         AudioSource Scene(AudioClip clip, float volume)
         {
             var root = Root();
-            Set(Make("Music", root.transform).AddComponent<BackgroundSound_>(), "backgroundSoundClip", clip, "volume", volume);
+            Set(Make("Music", root.transform).AddComponent<BackgroundSound>(), "backgroundSoundClip", clip, "volume", volume);
             root.SetActive(true);
             Host.Step(20);
             Object.Destroy(root);

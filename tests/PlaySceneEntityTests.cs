@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 using static PlayScene;
 
-// Jobs 1-4, 9, 10: the play scene (example/PlayScene.cs) with more entities, the pointer given through Input.
-public class PlaySceneJobsTests : EngineTest
+// The play scene (example/PlayScene.cs) with more entities, the pointer given through Input.
+public class PlaySceneEntityTests : EngineTest
 {
     // Presses at (x, y), drags to (tx, ty) and lets go there.
     static void Move(PlayScene s, float x, float y, float tx, float ty)
