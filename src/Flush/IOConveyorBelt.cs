@@ -21,7 +21,7 @@ public class IOConveyorBelt : IObject
 	private Vector2 dragOffset;
 	private Vector2 dragStart;
 	private Vector2 lastTouch;
-	private int dragPointerId = -999;
+	private int dragPointerId = EMPTY;
 	private IObject dragObject;
 	private float minBottom;
 	private AudioClip slideClip;

@@ -21,11 +21,7 @@ public class IOSmallTable : IOChair
 
     protected override void OnChildRemoved(IEntity child)
     {
-        IObject iobj = null;
-        if (child)
-        {
-            iobj = child as IObject;
-        }
+        IObject iobj = child as IObject;
         if (iobj)
         {
             children.Remove(iobj.transform);

@@ -73,7 +73,7 @@ namespace BrivaRex.WebView
             rectTransform.anchorMin = new Vector2(0,1);
             rectTransform.anchoredPosition = new Vector2(0,0);
             rectTransform.pivot = new Vector2(0.5f,1);
-            rectTransform.offsetMin = new Vector2(0, (-50));
+            rectTransform.offsetMin = new Vector2(0, -50);
             rectTransform.offsetMax = new Vector2(0,0);
             webPanel.SetActive(false);
         } 

@@ -74,7 +74,6 @@ namespace BrivaRex
 
         bool IsBundlePresent(string bundleName)
         {
-            bool presentflag = false;
             if (Directory.Exists(localStoragePath))
             {
                 string[] fileArray = Directory.GetFiles(localStoragePath);
@@ -85,7 +84,7 @@ namespace BrivaRex
                     Debug.Log("file " + filename);
                     if (filename.Equals(bundleName))
                     {
-                        return presentflag = true;
+                        return true;
                     }
                 }
             }
@@ -93,7 +92,7 @@ namespace BrivaRex
             {
                 Directory.CreateDirectory(localStoragePath);
             }
-            return presentflag;
+            return false;
         }
         public IEnumerator DownloadOrLoadAssetBundle(string assetBundleName)
         {

@@ -9,11 +9,13 @@ namespace BrivaRex.UI.Feedback
     {
         [SerializeField] private InputField feedback;
         [SerializeField] private Button send;
+        private const string FEEDBACK_URL = "http://feedback.example/unity/pp_feedback.php";
+        private const string SUPPORT_MAIL = "support@mail.example";
 
         public void Send()
         {
-            if (string.IsNullOrEmpty(feedback.text) || string.IsNullOrEmpty("http://feedback.example/unity/pp_feedback.php") ||
-                string.IsNullOrEmpty("support@mail.example"))
+            if (string.IsNullOrEmpty(feedback.text) || string.IsNullOrEmpty(FEEDBACK_URL) ||
+                string.IsNullOrEmpty(SUPPORT_MAIL))
             {
                 return;
             }
@@ -32,8 +34,8 @@ namespace BrivaRex.UI.Feedback
 
             WWWForm form = new WWWForm();
             form.AddField("message", message);
-            form.AddField("mail", "support@mail.example");
-            WWW www = new WWW("http://feedback.example/unity/pp_feedback.php", form);
+            form.AddField("mail", SUPPORT_MAIL);
+            WWW www = new WWW(FEEDBACK_URL, form);
             StartCoroutine(Request(www));
         }
 

@@ -30,7 +30,7 @@ namespace PrincessCastle.Object
             IOFoodObject_Princess c = s as IOFoodObject_Princess;
             if (c)
             {
-                (c as IOFoodObject_Princess).SetFoodSprites();
+                c.SetFoodSprites();
             }
             return s.OnPointerDown(worldPoint, pointerId);
         }

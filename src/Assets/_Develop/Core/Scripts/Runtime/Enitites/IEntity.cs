@@ -39,7 +39,7 @@ namespace Core.Enitites {
 
 
     protected virtual void Awake() {
-      gameObject.layer = LayerMask.NameToLayer("Layer_8");
+      gameObject.layer = LayerMask.NameToLayer(Layer.INTERACTABLE_8);
       SetISystem();
     }
 

@@ -19,7 +19,7 @@ namespace Core.Enitites {
       MainCollider.offset = Vector2.zero;
       lerpFunction = LerpFunction.GetGroundHitFunction();
 
-      filter2D.SetLayerMask(LayerMask.GetMask("Layer_8"));
+      filter2D.SetLayerMask(LayerMask.GetMask(Layer.INTERACTABLE_8));
       raycastHits = new RaycastHit2D[10];
     }
 
@@ -32,7 +32,7 @@ namespace Core.Enitites {
       var hitCount = Physics2D.Raycast(interactee.Position, Vector2.down, filter2D, raycastHits);
       for (int i = 0; i < hitCount; i++) {
         var entity = iSystem.GetIEntityByInstanceId(raycastHits[i].collider.GetInstanceID());
-        if (entity && entity.id != 4 && interactee.onReleaseFilter.IsMatch(entity.id)) {
+        if (entity && entity.id != (int) InteractableId.Wall && interactee.onReleaseFilter.IsMatch(entity.id)) {
           var hitEntity = entity as IEGroundSurface;
           if (hitEntity && hitEntity.OnHandleInteracteeFromTop(interactee, raycastHits[i].point)) {
             Debug.Log(interactee.name + " handled by " + hitEntity.name, hitEntity);
@@ -45,11 +45,11 @@ namespace Core.Enitites {
       return true;
     }
 
-    protected virtual bool HandleGroundBelow2(IObject interactee, float bt) {
+    protected virtual bool HandleGroundBelow(IObject interactee, float bottom) {
       var hitCount = Physics2D.Raycast(interactee.Position, Vector2.down, filter2D, raycastHits);
       for (int i = 0; i < hitCount; i++) {
         var entity = iSystem.GetIEntityByInstanceId(raycastHits[i].collider.GetInstanceID());
-        if (entity && entity.id != 4 && interactee.onReleaseFilter.IsMatch(entity.id)) {
+        if (entity && entity.id != (int) InteractableId.Wall && interactee.onReleaseFilter.IsMatch(entity.id)) {
           var hitEntity = entity as IEGroundSurface;
           if (hitEntity && hitEntity.OnHandleInteracteeFromTop(interactee, raycastHits[i].point)) {
             Debug.Log(interactee.name + " handled by " + hitEntity.name, hitEntity);
@@ -58,8 +58,8 @@ namespace Core.Enitites {
         }
       }
 
-      Debug.Log("BT=" + bt);
-      interactee.DropTo(bt, transform.position.z - depth);
+      Debug.Log("BT=" + bottom);
+      interactee.DropTo(bottom, transform.position.z - depth);
       return true;
     }
   }
