@@ -31,10 +31,10 @@ namespace BrivaRex.UI
             RateUsDialog obj = Object.Instantiate(PluginManager.Instance.Resources.RateUsDialog);
             obj.gameObject.SetActive(true);
 
-            string _ok = PluginManager.Instance.localization.GetText("ok", "Ok");
-            string _later = PluginManager.Instance.localization.GetText("later", "Later");
+            string ok = PluginManager.Instance.localization.GetText("ok", "Ok");
+            string later = PluginManager.Instance.localization.GetText("later", "Later");
 
-            obj.SetButtonText(_ok, _later);
+            obj.SetButtonText(ok, later);
             obj.handler = handler;
         }
 
@@ -43,12 +43,12 @@ namespace BrivaRex.UI
             Feedback.RateUs obj = GameObject.Instantiate(PluginManager.Instance.Resources.RateUsStar);
             obj.gameObject.SetActive(true);
 
-            string _ok = PluginManager.Instance.localization.GetText("ok", "OK");
-            string _feedback = PluginManager.Instance.localization.GetText("feedback", "FEEDBACK");
+            string ok = PluginManager.Instance.localization.GetText("ok", "OK");
+            string feedback = PluginManager.Instance.localization.GetText("feedback", "FEEDBACK");
             string heading = PluginManager.Instance.localization.GetText("enjoy", "Enjoying") + " " + Application.productName + "?";
             string subHeading = PluginManager.Instance.localization.GetText("tap_text", "Tap a star to rate it on the store.");
 
-            obj.SetButtonText(heading, subHeading, _feedback, _ok, handler);
+            obj.SetButtonText(heading, subHeading, feedback, ok, handler);
         }
 
         public void showParentalDialog(int num1, int num2, System.Action<bool> handler)
